@@ -1,0 +1,20 @@
+using System.Collections;
+using UnityEngine;
+
+public class Download3DArt : MonoBehaviour
+{
+	private string url = "http://models.example/3dModels.unity3d";
+
+	private void Start()
+	{
+		base.StartCoroutine("Start2");
+	}
+
+	private IEnumerator Start2()
+	{
+		WWW www = WWW.LoadFromCacheOrDownload(this.url, 1);
+		yield return www;
+		Application.LoadLevel(1);
+		yield break;
+	}
+}

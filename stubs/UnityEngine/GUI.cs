@@ -1,0 +1,101 @@
+// Engine stand-in: the immediate-mode GUI. Every call of a frame is recorded for the host;
+// a button answers the host's click, a text field takes the host's typed text.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+	public class GUIStyleState { public Color textColor = Color.black; public Texture2D background; }
+
+	public class GUIStyle
+	{
+		public Font font;
+		public GUIStyleState normal = new GUIStyleState();
+		public int fontSize;
+		public TextAnchor alignment;
+		public FontStyle fontStyle;
+		public bool wordWrap;
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { if (other != null) { font = other.font; normal = other.normal; fontSize = other.fontSize; alignment = other.alignment; } }
+	}
+
+	public class GUIContent
+	{
+		public string text; public Texture image;
+		public GUIContent(string text) { this.text = text; }
+		public GUIContent(Texture image) { this.image = image; }
+	}
+
+	public static class GUI
+	{
+		static List<GuiCall> calls = new List<GuiCall>();
+		static readonly Stack<Vector2> groups = new Stack<Vector2>();
+		static Vector2 offset;
+		public static Color color = Color.white;
+		public static int depth;
+		public static bool enabled = true;
+
+		internal static void Reset() { color = Color.white; depth = 0; enabled = true; calls = new List<GuiCall>(); groups.Clear(); offset = Vector2.zero; }
+		internal static void BeginPass() { calls = new List<GuiCall>(); groups.Clear(); offset = Vector2.zero; }
+		internal static List<GuiCall> EndPass() { return calls; }
+
+		static Rect Record(string kind, Rect r, string text)
+		{
+			var abs = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
+			calls.Add(new GuiCall { Kind = kind, Rect = abs, Text = text });
+			return abs;
+		}
+		static string Name(Texture t) { return t == null ? null : t.name; }
+		static bool Clicked(Rect abs)
+		{
+			if (!enabled || Engine.click == null || !abs.Contains(Engine.click.Value)) return false;
+			Engine.click = null;
+			return true;
+		}
+
+		public static void Label(Rect r, string text) { Record("Label", r, text); }
+		public static void Label(Rect r, string text, GUIStyle style) { Record("Label", r, text); }
+		public static void Label(Rect r, Texture image) { Record("Label", r, Name(image)); }
+		public static void Label(Rect r, Texture image, GUIStyle style) { Record("Label", r, Name(image)); }
+		public static void Box(Rect r, string text) { Record("Box", r, text); }
+		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", r, text); }
+		public static void Box(Rect r, Texture image) { Record("Box", r, Name(image)); }
+		public static void Box(Rect r, Texture image, GUIStyle style) { Record("Box", r, Name(image)); }
+		public static void DrawTexture(Rect r, Texture image) { Record("Texture", r, Name(image)); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { Record("Texture", r, Name(image)); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { Record("Texture", r, Name(image)); }
+		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { Record("Texture", r, Name(image)); }
+
+		public static bool Button(Rect r, string text) { return Clicked(Record("Button", r, text)); }
+		public static bool Button(Rect r, string text, GUIStyle style) { return Clicked(Record("Button", r, text)); }
+		public static bool Button(Rect r, Texture image) { return Clicked(Record("Button", r, Name(image))); }
+		public static bool Button(Rect r, Texture image, GUIStyle style) { return Clicked(Record("Button", r, Name(image))); }
+		public static bool Button(Rect r, GUIContent content) { return Clicked(Record("Button", r, content.text ?? Name(content.image))); }
+		public static bool Button(Rect r, GUIContent content, GUIStyle style) { return Button(r, content); }
+
+		public static string TextField(Rect r, string text) { return TextField(r, text, -1, null); }
+		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, null); }
+		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
+		/// <summary>The field holding the host's focus point takes the text typed this frame.</summary>
+		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
+		{
+			Rect abs = Record("TextField", r, text);
+			if (Engine.focusPoint != null && abs.Contains(Engine.focusPoint.Value))
+			{
+				if (Engine.click != null && abs.Contains(Engine.click.Value)) Engine.click = null;
+				if (Engine.typed != null) { text = (text ?? "") + Engine.typed; Engine.typed = null; }
+				if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
+			}
+			return text;
+		}
+		public static void SetNextControlName(string name) { }
+		public static void FocusControl(string name) { }
+
+		public static void BeginGroup(Rect r) { groups.Push(offset); offset = new Vector2(offset.x + r.x, offset.y + r.y); }
+		public static void BeginGroup(Rect r, GUIStyle style) { BeginGroup(r); }
+		public static void EndGroup() { offset = groups.Count > 0 ? groups.Pop() : Vector2.zero; }
+	}
+}

@@ -1,0 +1,137 @@
+// Engine stand-in: what is drawn (textures, materials, renderers), the orthographic camera,
+// and the device's effects (particles, lines, GUI textures, lights). Nothing is rendered.
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width = 1, height = 1;
+	}
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
+		/// <summary>A blank placeholder texture of that name (the host's and the project's art).</summary>
+		public Texture2D(string name) { this.name = name; }
+	}
+	public class Font : Object { public Font(string name) { this.name = name; } public Font() { } }
+	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+
+	public class Material : Object
+	{
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public Shader shader;
+		public Material() { name = ""; }
+		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; shader = source.shader; }
+		public Material(Shader shader) { this.shader = shader; name = ""; }
+		public void SetColor(string property, Color c) { color = c; }
+		public Color GetColor(string property) { return color; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material sharedMaterial = new Material();
+		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+		public Material[] materials { get { return new[] { sharedMaterial }; } set { sharedMaterial = value.FirstOrDefault(); } }
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		/// <summary>Enabled and inside the main camera's view (always, with no camera).</summary>
+		public bool isVisible
+		{
+			get
+			{
+				if (!enabled || !gameObject.activeInHierarchy) return false;
+				Camera cam = Camera.main;
+				if (cam == null) return true;
+				Bounds b = bounds;
+				Vector3 c = cam.transform.position;
+				float h = cam.orthographicSize, w = h * cam.aspect;
+				return b.max.x >= c.x - w && b.min.x <= c.x + w && b.max.y >= c.y - h && b.min.y <= c.y + h;
+			}
+		}
+	}
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public class LineRenderer : Renderer
+	{
+		public Vector3[] positions = new Vector3[2];
+		public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
+		public void SetPosition(int index, Vector3 position)
+		{
+			if (index >= positions.Length) System.Array.Resize(ref positions, index + 1);
+			positions[index] = position;
+		}
+		public void SetWidth(float start, float end) { }
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+		public bool enabled = true;
+		public float minEmission, maxEmission, minEnergy, maxEnergy;
+		public Vector3 worldVelocity, localVelocity;
+		/// <summary>How many particles it has emitted so far.</summary>
+		public int particleCount;
+		public void Emit() { particleCount++; }
+		public void Emit(int count) { particleCount += count; }
+		public void Simulate(float deltaTime) { if (emit) particleCount += Mathf.Max(1, (int)(maxEmission * deltaTime)); }
+		public void ClearParticles() { particleCount = 0; }
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+		public Rect pixelInset;
+		public Color color = Color.gray;
+	}
+
+	public enum LightType { Spot, Directional, Point }
+	public class Light : Behaviour
+	{
+		public float intensity = 1f;
+		public float range = 10f;
+		public Color color = Color.white;
+		public LightType type = LightType.Point;
+	}
+
+	public class Camera : Behaviour
+	{
+		public bool orthographic = true;
+		public float orthographicSize = 5f;
+		public float fieldOfView = 60f;
+		public float depth;
+		public Color backgroundColor = Color.black;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		public float pixelWidth { get { return Screen.width; } }
+		public float pixelHeight { get { return Screen.height; } }
+
+		/// <summary>The enabled camera tagged MainCamera.</summary>
+		public static Camera main
+		{
+			get
+			{
+				return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera")
+					.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+			}
+		}
+		public static Camera mainCamera { get { return main; } }
+
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 c = transform.position;
+			float h = orthographicSize, w = h * aspect;
+			return new Vector3((p.x - c.x) / (2 * w) * Screen.width + Screen.width / 2f,
+				(p.y - c.y) / (2 * h) * Screen.height + Screen.height / 2f, p.z - c.z);
+		}
+		public Vector3 ScreenToWorldPoint(Vector3 s)
+		{
+			Vector3 c = transform.position;
+			float h = orthographicSize, w = h * aspect;
+			return new Vector3(c.x + (s.x - Screen.width / 2f) / Screen.width * 2 * w,
+				c.y + (s.y - Screen.height / 2f) / Screen.height * 2 * h, c.z + s.z);
+		}
+		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), transform.forward); }
+	}
+}

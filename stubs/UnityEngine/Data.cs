@@ -103,7 +103,6 @@ namespace UnityEngine
 	/// <summary>A download. file:// reads the file; http:// fetches through HttpClient, which honours the http proxy setting.</summary>
 	public class WWW
 	{
-		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public string url { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
@@ -118,11 +117,12 @@ namespace UnityEngine
 			{
 				if (url.StartsWith("file://")) text = File.ReadAllText(url.Substring(7));
 				else
-				{
-					var response = http.GetAsync(url).GetAwaiter().GetResult();
-					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-					else text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-				}
+					using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
+					{
+						var response = http.GetAsync(url).GetAwaiter().GetResult();
+						if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+						else text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+					}
 			}
 			catch (Exception e) { error = e.Message; }
 			isDone = true;

@@ -387,7 +387,7 @@ namespace UnityEngine
 		}
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, activeSelf = src.activeSelf };
+			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, selfActive = src.selfActive };
 			map[src] = go;
 			map[src.transform] = go.transform;
 			if (parent != null)

@@ -79,7 +79,8 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf = true;
+		internal bool selfActive = true;
+		public bool activeSelf { get { return selfActive; } }
 		internal bool keepOnLoad;
 		internal bool isPrefab;
 		internal bool awoken;
@@ -105,21 +106,21 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy
 		{
-			get { return !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+			get { return !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 		/// <summary>Unity 3 `active`: reads whether the object runs, sets its own flag.</summary>
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
-			if (activeSelf == value) return;
+			if (selfActive == value) return;
 			var before = AllInHierarchy().Where(g => g.activeInHierarchy).ToList();
-			activeSelf = value;
+			selfActive = value;
 			Engine.ActivationChanged(before, AllInHierarchy());
 		}
 		public void SetActiveRecursively(bool value)
 		{
 			var before = AllInHierarchy().Where(g => g.activeInHierarchy).ToList();
-			foreach (var g in AllInHierarchy()) g.activeSelf = value;
+			foreach (var g in AllInHierarchy()) g.selfActive = value;
 			Engine.ActivationChanged(before, AllInHierarchy());
 		}
 		internal IEnumerable<GameObject> AllInHierarchy()

@@ -1,0 +1,71 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class DownloadTests : GameTest
+{
+	static string Folder(params string[] bundles)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "bundles-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		for (int i = 0; i + 1 < bundles.Length; i += 2) File.WriteAllText(Path.Combine(dir, bundles[i]), bundles[i + 1]);
+		return dir;
+	}
+
+	[Fact]
+	public void WorldBundleTexturesArriveThroughTheServerAndAreUnloaded()
+	{
+		using (var server = new BundleServer(Folder("B.unity3d", "Roca\nArbol\n")))
+		{
+			server.UseAsProxy();
+			WorldBundleDownloader.Bundle = null;
+			var material = new Material();
+			Add<LoadTextureFromBundle>("Rock", setUp: l => { l.material = material; l.TextureName = "Arbol"; });
+			Add<WorldBundleDownloader>("Downloader", setUp: d => d.BundleName = "B");
+			Engine.Frames(2);
+			Assert.Equal("Arbol", material.mainTexture.name);
+			Assert.Contains("http://www.bundles.example/android/B.unity3d", Engine.Log);
+			var bundle = WorldBundleDownloader.Bundle;
+			Add<WorldBundleUnloader>("Unloader");
+			Engine.Frame();
+			Assert.Null(WorldBundleDownloader.Bundle);
+			Assert.Null(bundle.Load("Arbol"));
+		}
+	}
+
+	[Fact]
+	public void Download3DArtLoadsTheSecondLevelOnceItsBundleIsFetched()
+	{
+		using (var server = new BundleServer(Folder("3dModels.unity3d", "Modelo\n")))
+		{
+			server.UseAsProxy();
+			Levels("Download", "Game");
+			Engine.LoadLevel("Download");
+			Add<Download3DArt>("Art");
+			Engine.Frames(2);
+			Assert.Equal("Game", Application.loadedLevelName);
+			Assert.True(Caching.IsVersionCached("http://models.example/3dModels.unity3d", 1));
+		}
+	}
+
+	[Fact]
+	public void LoadReferencesFromBundleSetsEachMaterialThenLoadsTheLevel()
+	{
+		Application.platform = RuntimePlatform.OSXEditor;
+		Application.dataPath = Folder();
+		Directory.CreateDirectory(Path.Combine(Application.dataPath, "Bundles"));
+		File.WriteAllText(Path.Combine(Application.dataPath, "Bundles", "Fondos.unity3d"), "Cielo\n");
+		Levels("Loader", "A1");
+		Engine.LoadLevel("Loader");
+		Material first = new Material(), second = new Material();
+		Add<LoadReferencesFromBundle>("Refs", setUp: l =>
+		{
+			l.LevelToLoad = "A1";
+			l.TextureBundles = new[] { new LoadReferencesFromBundle.TextureBundle { Name = "Fondos", Reference = first }, new LoadReferencesFromBundle.TextureBundle { Name = "Fondos", Reference = second } };
+		});
+		Engine.Frames(2);
+		Assert.Equal("Cielo", first.mainTexture.name);
+		Assert.Same(first.mainTexture, second.mainTexture);
+		Assert.Equal("A1", Application.loadedLevelName);
+	}
+}

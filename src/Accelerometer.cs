@@ -13,10 +13,10 @@ public class Accelerometer : MonoBehaviour
 // Update is called once per frame
     private void Update()
     {
-        // FrontSpeed loses 0.01 per second while below MaxFrontSpeed and holds once it reaches it.
+        // FrontSpeed gains 0.01 per second while below MaxFrontSpeed and holds once it reaches it.
         if (FrontSpeed < MaxFrontSpeed)
         {
-            FrontSpeed -= 0.01f*Time.deltaTime;
+            FrontSpeed += 0.01f*Time.deltaTime;
         }
         Vector3 dir = Vector3.zero;
 

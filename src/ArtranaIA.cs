@@ -129,7 +129,7 @@ public class ArtranaIA : ArtranaParent
 			else
 			{
 				GameObject ObjetoC = GameObject.Find("Clippox");
-				ClippoxS = (CharacterMaster) ObjetoC.GetComponent("ClippoxMove");
+				ClippoxS = (CharacterMaster) ObjetoC.GetComponent("CharacterMaster");
 				Clippox = (Transform) ObjetoC.GetComponent("Transform");
 			}
 		}
@@ -186,7 +186,7 @@ public class ArtranaIA : ArtranaParent
 		}
 		if (TimeScale > 1) 
 		{
-		   int FireAudio = Random.Range(1,3);
+		   int FireAudio = Random.Range(1,4);
 			if(FireAudio == 1)
 			{
 				audio.PlayOneShot(FireAudio1, VolumenEfectos);
@@ -402,7 +402,7 @@ public class ArtranaIA : ArtranaParent
 	{
 		if (initialising) 
 		{
-			int HitSound = Random.Range (1,3);
+			int HitSound = Random.Range (1,4);
 			Sprite.PlayAnim(3);
 			if(HitSound == 1)
 			{
@@ -416,7 +416,7 @@ public class ArtranaIA : ArtranaParent
 			{
 				audio.PlayOneShot(HitAudio3, VolumenEfectos);
 			}
-			HitSound = Random.Range (1,3);
+			HitSound = Random.Range (1,4);
 			if(HitSound == 1)
 			{
 				audio.PlayOneShot(HitAudio1_b, VolumenEfectos);

@@ -135,7 +135,7 @@ public class ArtranacaIA : Enemy
 			else
 			{
 				GameObject Target = GameObject.Find("Clippox");
-				ClippoxS = (CharacterMaster)Target.GetComponent("ClippoxMove");
+				ClippoxS = (CharacterMaster)Target.GetComponent("CharacterMaster");
 				Clippox = (Transform)Target.GetComponent("Transform");
 			}
 		}
@@ -375,8 +375,8 @@ public class ArtranacaIA : Enemy
 		{
 			Sprite.PlayAnim(3);
 			
-			// Range(1,3) yields only 1 or 2, so HitAudio3 never plays.
-			int h = Random.Range(1,3);
+			// Range(1,4) yields 1 to 3, so any of the three hit sounds can play.
+			int h = Random.Range(1,4);
 			
 			if (h == 1)
 				audio.PlayOneShot(HitAudio1);
@@ -401,7 +401,7 @@ public class ArtranacaIA : Enemy
 		{
 			Sprite.PlayAnim(6);
 			
-			int h = Random.Range(1,3);
+			int h = Random.Range(1,4);
 			
 			if (h == 1)
 				audio.PlayOneShot(HitAudio1);
@@ -424,7 +424,7 @@ public class ArtranacaIA : Enemy
 	{
 		Sprite.PlayAnim(6);
 		
-		int h = Random.Range(1,3);
+		int h = Random.Range(1,4);
 		
 		if (h == 1)
 			audio.PlayOneShot(HitAudio1);

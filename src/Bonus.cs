@@ -109,11 +109,6 @@ public class Bonus : BaseAIRealTime
 				GameSaveSystem.AddSavedKey(GameSaveSystem.GetCurrentUser()+"BonusImage" + BonusID.ToString());
 				ChangeState(FadeIn, 0.5f);
 			}
-			else 
-			{
-				// Clears the state until UnlockBonus is called again.
-				stateAction = null;
-			}
 		}
                 else 
                 {

@@ -256,9 +256,8 @@ public class BonusImage : MonoBehaviour
                            {
                                if (GUI.Button(new Rect(BotonZoomOut.width*0.5f-25, Screen.height-20 - BotonZoomOut.height*0.5f, BotonZoomOut.width*0.5f, BotonZoomOut.height*0.5f), BotonZoomOut,Style))
                                {
-                                   // In this branch DragPlane stays enabled after zooming out,
-                                   // unlike the two branches above.
                                    ZoomScale = 1;
+                                   DragPlane.enabled  = false;
                                    BackgroundSprite.gameObject.transform.localScale = StartScale;
                                    BackgroundSprite.transform.position = new Vector3(StartPosition.x,0,0);
                                    foreach (GameObject Activado in Activables)

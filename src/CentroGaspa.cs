@@ -26,7 +26,7 @@ public class CentroGaspa : Enemy {
 		
 	}
 	public override bool IsAlive() {
-		if(Gaspa.stateAction == Die) return false;
+		if(Gaspa.stateAction == Gaspa.Die) return false;
 		return true;
 	}
 

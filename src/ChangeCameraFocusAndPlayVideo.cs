@@ -139,8 +139,8 @@ public class ChangeCameraFocusAndPlayVideo : BaseAIRealTime
 		else 
 		{
 			_camera.CenterAtPoint(FocusTime, FocusPoint.position, FocusDistance);
-			// Starts PlayVideoAfterTime by name as a coroutine.
-			StartCoroutine("PlayVideoAfterTime");
+			// Enters PlayVideoAfterTime as a state, as the button press does.
+			ChangeState(PlayVideoAfterTime, FocusTime - 0.1f);
 		}
 	}
 

@@ -14,13 +14,13 @@ public class ControladorManaGaspaJefa : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A new mana object is made at this position only while ManaInstanciado is set.
+	/// A new mana object is made at this position when there is none, and kept in ManaInstanciado.
 	/// </summary>
 	public void Regenerar()
 	{
-		if (ManaInstanciado != null)
+		if (ManaInstanciado == null)
 		{
-			Instantiate(InstanciaMana, transform.position, Quaternion.identity);
+			ManaInstanciado = (GameObject) Instantiate(InstanciaMana, transform.position, Quaternion.identity);
 		}
 	}
 

@@ -23,6 +23,7 @@ public class DestroyOnCollision : MonoBehaviour {
         if (!DestroyFired)
         {
             Debug.Log("GOLPETAZO");
+            DestroyFired = true;
             StartCoroutine("Destroy");
         }
     }

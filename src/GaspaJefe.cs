@@ -221,7 +221,7 @@ public class GaspaJefe : Enemy
 		{
 			// This is set first and then replaced when enough attacks have landed. The counter
 			// restarts at a random 0 to 2, so the next retreat comes after 1 to 3 attacks.
-			ChangeState(base.Idle, 1);
+			ChangeState(Idle, 1);
 			if(ContadorAtaques>=NumeroDeAtaques)
 			{
 				float timeTowait = UnityEngine.Random.Range(3,6);
@@ -251,7 +251,7 @@ public class GaspaJefe : Enemy
 			}
 			else
 			{
-				ChangeState(base.Idle, 1);	
+				ChangeState(Idle, 1);	
 			}
 		}	
 	}
@@ -281,7 +281,7 @@ public class GaspaJefe : Enemy
 		{
 			// The default is idle. In phase 2, a 1 in 3 roll replaces it with the lightning
 			// attack.
-			ChangeState(base.Idle, 3);
+			ChangeState(Idle, 3);
 			if(Fase==2)
 			{
 				int ir = UnityEngine.Random.Range(0,3);
@@ -310,7 +310,7 @@ public class GaspaJefe : Enemy
 					{
 						if (Clippox.position.y<transform.position.y + 3)
 						{
-							ChangeState(base.Attack, 0.5f);
+							ChangeState(Attack, 0.5f);
 						}
 					}
 					else
@@ -375,7 +375,7 @@ public class GaspaJefe : Enemy
 			{
 				if (Clippox.position.y<transform.position.y + 3)
 				{
-					ChangeState(base.Attack, 0.5f);
+					ChangeState(Attack, 0.5f);
 				}
 			}
 		}
@@ -466,7 +466,7 @@ public class GaspaJefe : Enemy
 		{
 			if (Clippox.position.y<transform.position.y + 3)
 			{
-				ChangeState(base.Idle, 2);
+				ChangeState(Idle, 2);
 			}
 		}
 		
@@ -486,7 +486,7 @@ public class GaspaJefe : Enemy
 		{
 			if (Clippox.position.y<transform.position.y + 3)
 			{
-				ChangeState(base.Idle, 2);
+				ChangeState(Idle, 2);
 			}
 		}
 		
@@ -550,7 +550,7 @@ public class GaspaJefe : Enemy
 			// before this hit.
 			if(Vidas<=0)
 			{
-				ChangeState(base.Die,1);	
+				ChangeState(Die,1);	
 			}
 		}
 
@@ -643,7 +643,7 @@ public class GaspaJefe : Enemy
 			}
 			else
 			{
-			ChangeState(base.Idle, 2);
+			ChangeState(Idle, 2);
 			}
 		}
 	}
@@ -687,7 +687,7 @@ public class GaspaJefe : Enemy
 		transform.Translate(Vector3.right *Velocidad*1.5f* Time.deltaTime);
 		if(transform.position.x >= LimiteDerecha.position.x)
 		{
-			ChangeState(base.Idle, 2);
+			ChangeState(Idle, 2);
 			if(Fase==2)
 			{
 				int ir = UnityEngine.Random.Range(0,4);
@@ -736,11 +736,11 @@ public class GaspaJefe : Enemy
 			
 			if(Vidas<=0)
 			{
-				ChangeState(base.Die,1);	
+				ChangeState(Die,1);	
 			}
 			else
 			{
-				ChangeState(base.Idle, 2);
+				ChangeState(Idle, 2);
 			}
 			
 
@@ -868,7 +868,7 @@ public class GaspaJefe : Enemy
 			else
 			{
 				NumeroDeBolasTemp = NumeroDeBolas;
-				ChangeState(base.Idle, 2);
+				ChangeState(Idle, 2);
 			}
 				
 		}
@@ -985,7 +985,7 @@ public class GaspaJefe : Enemy
 		}
 		if(TimeScale > 1)
 		{	
-			ChangeState(base.Idle, 2);
+			ChangeState(Idle, 2);
 		}
 	}
 	
@@ -1084,7 +1084,7 @@ public class GaspaJefe : Enemy
 			// NumeroDeRayos+1 rays before the counter is reset.
 			if(NumeroDeRayosTemp<=0)
 			{
-				ChangeState(base.Idle, 2);
+				ChangeState(Idle, 2);
 				// The reset happens after ChangeState, so the next volley starts full.
 				NumeroDeRayosTemp = NumeroDeRayos;
 			}

@@ -77,7 +77,7 @@ public class IALorzo : Enemy {
 		ClippoxS = (CharacterMaster)player.GetComponent("CharacterMaster");
 		Clippox = (Transform)player.GetComponent("Transform");
 		
-		mask = 1 << LayerMask.NameToLayer("Enemigo") & LayerMask.NameToLayer("Props");
+		mask = (1 << LayerMask.NameToLayer("Enemigo") | 1 << LayerMask.NameToLayer("Props"));
 		mask = ~mask;
 		
 		CharacterMaster.OnPauseMagic += OnPauseMagic;

@@ -441,7 +441,7 @@ public class IAMapli : Enemy
 
                     if (thisTransform.position.x > Clippox.position.x && !Physics.Linecast(thisTransform.position, Clippox.position, mask2))
                     {
-                        DirectionRight = true;
+                        DirectionRight = false;
                         Sprite.StopAnim();
                         ChangeState(Attack, 2);
                     }
@@ -451,7 +451,7 @@ public class IAMapli : Enemy
         else
         {
             Vector3 newPos2 = new Vector3(thisTransform.position.x + 2, thisTransform.position.y + 4, thisTransform.position.z);
-            Vector3 newPos3 = new Vector3(thisTransform.position.x + 2, thisTransform.position.y + 4, thisTransform.position.z);
+            Vector3 newPos3 = new Vector3(thisTransform.position.x - 2, thisTransform.position.y - 4, thisTransform.position.z);
             if (Physics.Raycast(newPos2, Vector3.up * -1, out hitinfo, 3, mask))
             {
                 if (hitinfo.transform.tag == "Suelo" || hitinfo.transform.tag == "Pared"){

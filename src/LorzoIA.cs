@@ -183,7 +183,7 @@ public class LorzoIA : Enemy
 			else
 			{
 				GameObject clippox = GameObject.Find("Clippox");
-				ClippoxS = (CharacterMaster)clippox.GetComponent("ClippoxMove");
+				ClippoxS = (CharacterMaster)clippox.GetComponent("CharacterMaster");
 				Clippox = (Transform)clippox.GetComponent("Transform");
 			}
 		}
@@ -909,7 +909,7 @@ public class LorzoIA : Enemy
 			Sprite.PlayAnim(6);
 		}
 		
-		if (TimeScale < 1) //Animacion multiples golpes.
+		if (TimeScale > 1) //Animacion multiples golpes.
 		{
 			ChangeState(Idle, 2.0f);
 		}

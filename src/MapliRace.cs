@@ -9,6 +9,7 @@ public class MapliRace : MonoBehaviour
     public void Fire()
     {
         rigidbody.AddForce(new Vector3(300, 200, 0));
+        StartCoroutine("Destroy");
     }
 
     /// <summary>

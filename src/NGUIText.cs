@@ -49,9 +49,13 @@ public class NGUIText : MonoBehaviour {
 		
 		if (Idioma!=3) // 3 es JAPON
 		{
-			// Texto needs entries for indices 0 to 2; Japanese text is not set here.
+			// Texto needs entries for indices 0 to 3; Japanese text goes on LabelJapo.
 			LabelLat.text = Texto[Idioma];
 			LabelJapo.text = string.Empty;
+		}
+		else
+		{
+			LabelJapo.text = Texto[3];
 		}
 		
 	}

@@ -129,7 +129,7 @@ public class Opciones : MonoBehaviour
             {
                 CambiarSonido();
             }
-            if (GUI.Button(new Rect(Screen.width * 0.5f-700, Screen.height*0.5f+10, 2400, 400), string.Empty, EstiloHD))
+            if (GUI.Button(new Rect(Screen.width * 0.5f-700, Screen.height*0.5f+100, 2400, 400), string.Empty, EstiloHD))
             {
                 CambiarIdioma();
             }

@@ -18,12 +18,12 @@ public class PointCollector : MonoBehaviour
     public GameObject Simbolo;
     public AudioClip Audio;
     private bool Actived;
+    private int Level;
 
     void Start()
     {
 
-        int Level;
-        // A 'b' or 'c' at index 4 of the scene name shifts the level number in the read key by -2
+        // A 'b' or 'c' at index 4 of the scene name shifts the level number in the key by -2
         // or -3. Scene index 7 with 'b' reads "<user><name>5Active".
         if (Application.loadedLevelName.Length > 4 && Application.loadedLevelName[4] == 'b')
         {
@@ -77,8 +77,8 @@ public class PointCollector : MonoBehaviour
             {
                 Actived = true;
                 PSystem.CollectPoints(1);
-                PlayerPrefs.SetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + Application.loadedLevel + "Active", 1);
-                GameSaveSystem.AddSavedKey(GameSaveSystem.GetCurrentUser() + gameObject.name + Application.loadedLevel + "Active");
+                PlayerPrefs.SetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + Level) + "Active", 1);
+                GameSaveSystem.AddSavedKey(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + Level) + "Active");
                 Sprite.PlayAnim(0);
                 Instantiate(Humo, new Vector3(transform.position.x, transform.position.y, transform.position.z - 1), Quaternion.identity);
                 Instantiate(Simbolo, new Vector3(transform.position.x - 0.1f, transform.position.y + 2.5f, transform.position.z - 5.0f), Quaternion.identity);

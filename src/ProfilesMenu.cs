@@ -30,8 +30,8 @@ public class ProfilesMenu : MonoBehaviour {
 	private bool ShowConfirm3=false;
 	
 	/// <summary>
-	/// Set as soon as a slot's continue button is pressed, so nothing in OnGUI is drawn from then
-	/// on.
+	/// Set when a slot's continue button loads the level (its name differs from the other two), so
+	/// nothing in OnGUI is drawn from then on.
 	/// </summary>
 	private bool HideAllGUI=false;
 	
@@ -185,9 +185,6 @@ public class ProfilesMenu : MonoBehaviour {
 			// tiers and 20 in the smallest.
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[0].x)-(Boton.width*0.5f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[0].y)-Boton.height*0.5f+80f,Boton.width,Boton.height),Boton,styleHD)) {
 				
-				// Set before the duplicate check below. The scene loads only when this slot's name
-				// differs from the other two.
-				HideAllGUI=true;
 				
 				// The comparison is exact and case-sensitive, and only the names held in the
 				// fields are compared.
@@ -202,6 +199,7 @@ public class ProfilesMenu : MonoBehaviour {
 				else {
 				GameSaveSystem.SetUser(0,Name1);
 				}
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -213,7 +211,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[0].x)-(Boton.width*0.5f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[0].y)-Boton.height*0.5f+40f,Boton.width,Boton.height),Boton,style)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name1.Equals(Name2)  && !Name1.Equals(Name3)) {
 				
@@ -224,6 +221,7 @@ public class ProfilesMenu : MonoBehaviour {
 				else {
 				GameSaveSystem.SetUser(0,Name1);
 				}
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -235,7 +233,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[0].x)-(Boton.width*0.15f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[0].y)-(Boton.height*0.35f)+40f,Boton.width*0.8f,Boton.height*0.8f),Boton,style)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name1.Equals(Name2)  && !Name1.Equals(Name3)) {
 				
@@ -246,6 +243,7 @@ public class ProfilesMenu : MonoBehaviour {
 				else {
 				GameSaveSystem.SetUser(0,Name1);
 				}
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -257,7 +255,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 				if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[0].x)-(Boton.width*0.25f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[0].y)-(Boton.height*0.25f)+20f,Boton.width*0.5f,Boton.height*0.5f),Boton,style3G)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name1.Equals(Name2)  && !Name1.Equals(Name3)) {
 				
@@ -268,6 +265,7 @@ public class ProfilesMenu : MonoBehaviour {
 				else {
 				GameSaveSystem.SetUser(0,Name1);
 				}
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -377,12 +375,12 @@ public class ProfilesMenu : MonoBehaviour {
 					else {
 					Name1=GUI.TextField(new Rect(Screen.width*0.5f-(Screen.width*PosicionesNombre[0].x)-(52.35f),(Screen.height*0.5f)-(Screen.height*PosicionesNombre[0].y)-25f-VariacionPosicionIpad,104.5f,30.0f),Name1,style33G);
 					}
-					// This cut keeps the first 9 characters plus the last one, giving exactly 10.
-					// For example, "ABCDEFGHIJKL" (12 characters) becomes Remove(9, 2), which
-					// gives "ABCDEFGHIL".
+					// This cut keeps the first 10 characters.
+					// For example, "ABCDEFGHIJKL" (12 characters) becomes Remove(10, 2), which
+					// gives "ABCDEFGHIJ".
 					if (Name1.Length>10) {
-						int lenght=Name1.Length-1-9;
-						Name1=Name1.Remove(9,lenght);
+						int lenght=Name1.Length-10;
+						Name1=Name1.Remove(10,lenght);
 					}
 					
 					// Spaces are removed after the length cut, so the final name can be shorter
@@ -411,9 +409,8 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				else if(Screen.width>480) {
-				// This box takes its y from PosicionesPerfil[0] and its x from
-				// PosicionesPerfil[1].
-				GUI.DrawTexture(new Rect(Screen.width*0.5f-Caja.width*0.3f-(Screen.width*PosicionesPerfil[1].x),Screen.height*0.4f-(Screen.height*PosicionesPerfil[0].y)-Caja.height*0.2f,Caja.width*0.8f,Caja.height*0.8f),Caja);
+				// This box takes its x and y from PosicionesPerfil[1].
+				GUI.DrawTexture(new Rect(Screen.width*0.5f-Caja.width*0.3f-(Screen.width*PosicionesPerfil[1].x),Screen.height*0.4f-(Screen.height*PosicionesPerfil[1].y)-Caja.height*0.2f,Caja.width*0.8f,Caja.height*0.8f),Caja);
 				}
 				
 				else {
@@ -431,7 +428,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Boton.width*0.5f)-(Screen.width*PosicionesPerfil[1].x),Screen.height*0.5f-(Screen.height*PosicionesPerfil[1].y)-Boton.height*0.5f+80f,Boton.width,Boton.height),Boton,styleHD)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name2.Equals(Name1)  && !Name2.Equals(Name3)) {
 					
@@ -444,6 +440,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -455,7 +452,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Boton.width*0.5f)-(Screen.width*PosicionesPerfil[1].x),Screen.height*0.5f-(Screen.height*PosicionesPerfil[1].y)-Boton.height*0.5f+40f,Boton.width,Boton.height),Boton,style)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name2.Equals(Name1)  && !Name2.Equals(Name3)) {
 					
@@ -468,6 +464,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -481,7 +478,6 @@ public class ProfilesMenu : MonoBehaviour {
 				// 0.27 or 0.53 of the button width.
 				if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[1].x)-(Boton.width*0.27f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[1].y)-(Boton.height*0.35f)+40f,Boton.width*0.8f,Boton.height*0.8f),Boton,style)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name2.Equals(Name1)  && !Name2.Equals(Name3)) {
 					
@@ -494,6 +490,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -505,7 +502,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Boton.width*0.25f)-(Screen.width*PosicionesPerfil[1].x),Screen.height*0.5f-(Screen.height*PosicionesPerfil[1].y)-(Boton.height*0.25f)+20f,Boton.width*0.5f,Boton.height*0.5f),Boton,style3G)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name2.Equals(Name1)  && !Name2.Equals(Name3)) {
 					
@@ -518,6 +514,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -611,8 +608,8 @@ public class ProfilesMenu : MonoBehaviour {
 					Name2=GUI.TextField(new Rect(Screen.width*0.5f-(Screen.width*PosicionesNombre[1].x)-(52.35f),Screen.height*0.5f-(Screen.height*PosicionesNombre[1].y)-25f-VariacionPosicionIpad,104.5f,30.0f),Name2,style33G);
 					}
 					if (Name2.Length>10) {
-						int lenght=Name2.Length-1-9;
-						Name2=Name2.Remove(9,lenght);
+						int lenght=Name2.Length-10;
+						Name2=Name2.Remove(10,lenght);
 					}
 					
 					ArrayList indexList=new ArrayList();
@@ -638,7 +635,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				else if(Screen.width>480) {
-				GUI.DrawTexture(new Rect(Screen.width*0.5f-Caja.width*0.5f-(Screen.width*PosicionesPerfil[2].x),Screen.height*0.4f-(Screen.height*PosicionesPerfil[0].y)-Caja.height*0.2f,Caja.width*0.8f,Caja.height*0.8f),Caja);
+				GUI.DrawTexture(new Rect(Screen.width*0.5f-Caja.width*0.5f-(Screen.width*PosicionesPerfil[2].x),Screen.height*0.4f-(Screen.height*PosicionesPerfil[2].y)-Caja.height*0.2f,Caja.width*0.8f,Caja.height*0.8f),Caja);
 				}
 				
 				else {
@@ -656,7 +653,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[2].x)-(Boton.width*0.5f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[2].y)-Boton.height*0.5f+80f,Boton.width,Boton.height),Boton,styleHD)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name3.Equals(Name2)  && !Name3.Equals(Name1)) {
 					
@@ -669,6 +665,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -680,7 +677,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[2].x)-(Boton.width*0.5f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[2].y)-Boton.height*0.5f+40f,Boton.width,Boton.height),Boton,style)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name3.Equals(Name2)  && !Name3.Equals(Name1)) {
 					
@@ -693,6 +689,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -704,7 +701,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[2].x)-(Boton.width*0.53f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[2].y)-(Boton.height*0.35f)+40f,Boton.width*0.8f,Boton.height*0.8f),Boton,style)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name3.Equals(Name2)  && !Name3.Equals(Name1)) {
 					
@@ -717,6 +713,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -728,7 +725,6 @@ public class ProfilesMenu : MonoBehaviour {
 				
 			if(GUI.Button(new Rect (Screen.width*0.5f-(Screen.width*PosicionesPerfil[2].x)-(Boton.width*0.25f),Screen.height*0.5f-(Screen.height*PosicionesPerfil[2].y)-(Boton.height*0.25f)+20f,Boton.width*0.5f,Boton.height*0.5f),Boton,style3G)) {
 				
-				HideAllGUI=true;
 				
 				if(!Name3.Equals(Name2)  && !Name3.Equals(Name1)) {
 					
@@ -741,6 +737,7 @@ public class ProfilesMenu : MonoBehaviour {
 				}
 				
 				
+				HideAllGUI=true;
 				Application.LoadLevel("Menu");
 				
 				}
@@ -843,8 +840,8 @@ public class ProfilesMenu : MonoBehaviour {
 					}
 					
 					if (Name3.Length>10) {
-						int lenght=Name3.Length-1-9;
-						Name3=Name3.Remove(9,lenght);
+						int lenght=Name3.Length-10;
+						Name3=Name3.Remove(10,lenght);
 					}
 					
 					ArrayList indexList=new ArrayList();

@@ -87,7 +87,7 @@ public class TaplaAI : Enemy
             else
             {
                 var GO = GameObject.Find("Clippox");
-                ClippoxS = (CharacterMaster) GO.GetComponent("ClippoxMove");
+                ClippoxS = (CharacterMaster) GO.GetComponent("CharacterMaster");
                 Clippox = (Transform) GO.GetComponent("Transform");
             }
         }
@@ -170,7 +170,7 @@ public class TaplaAI : Enemy
                 else if (hit.transform.tag == "Clippox")
                 {
                     ClippoxS.RecibirGolpeLanzar(13);
-                    Sprite.PlayAnim(0);
+                    Sprite.PlayAnim(4);
                     ChangeState(DescansarAtaque, 2);
                 }
                 else
@@ -225,7 +225,7 @@ public class TaplaAI : Enemy
                 }
                 else
                 {
-                    thisTransform.eulerAngles = new Vector3(0, 180, 0);
+                    thisTransform.eulerAngles = new Vector3(0, 0, 0);
                     AndandoDerecha = !AndandoDerecha;
                 }
             }
@@ -250,7 +250,7 @@ public class TaplaAI : Enemy
                 }
                 else
                 {
-                    thisTransform.eulerAngles = new Vector3(0, 0, 0);
+                    thisTransform.eulerAngles = new Vector3(0, 180, 0);
                     AndandoDerecha = !AndandoDerecha;
                 }
             }

@@ -93,7 +93,7 @@ public class Teleport : MonoBehaviour {
 	/// </summary>
 	IEnumerator CustomUpdate(){
 		if(!Clippox){
-			GameObject ClippoxGO = GameObject.Find("Clippox");
+			ClippoxGO = GameObject.Find("Clippox");
 			if(ClippoxGO){
 				Clippox = ClippoxGO.transform;
 			}

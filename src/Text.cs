@@ -27,11 +27,11 @@ public class Text : MonoBehaviour {
 
 	void Start () {
 
-		// The inspector values are percentages of the screen. Screen.width/100 is integer
-		// division, so width 1024 gives 10, and x=5 becomes 50 pixels.
-		Posicion = new Rect(Screen.width/100 * Posicion.x, Screen.height/100 *  Posicion.y,  Screen.width/100 *  Posicion.width, Screen.height/100 * Posicion.height);
+		// The inspector values are percentages of the screen. Screen.width/100f is float
+		// division, so width 1024 gives 10.24, and x=5 becomes 51.2 pixels.
+		Posicion = new Rect(Screen.width/100f * Posicion.x, Screen.height/100f *  Posicion.y,  Screen.width/100f *  Posicion.width, Screen.height/100f * Posicion.height);
 		
-		Posicion3G = new Rect(Screen.width/100 * Posicion3G.x, Screen.height/100 *  Posicion3G.y,  Screen.width/100 *  Posicion3G.width, Screen.height/100 * Posicion3G.height);
+		Posicion3G = new Rect(Screen.width/100f * Posicion3G.x, Screen.height/100f *  Posicion3G.y,  Screen.width/100f *  Posicion3G.width, Screen.height/100f * Posicion3G.height);
 
 	}
 

@@ -12,6 +12,7 @@ public class ToLevelWithTime : MonoBehaviour
     
 	// Use this for initialization
 	void Start () {
+		StartTime = Time.time;
 	}
 	
 	// Update is called once per frame

@@ -1,12 +1,32 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Each test starts with a fresh engine: no scene, no levels, a fresh PlayerPrefs store.</summary>
 public abstract class GameTest : IDisposable
 {
-	protected GameTest() { Engine.Reset(); }
-	public void Dispose() { Engine.Reset(); }
+	/// <summary>The scripts' and add-ons' static fields as the program starts, so each test starts there too.</summary>
+	static readonly List<KeyValuePair<FieldInfo, object>> statics = new[] { typeof(CharacterMaster).Assembly, typeof(iTween).Assembly }
+		.SelectMany(a => a.GetTypes()).Where(t => !t.IsGenericTypeDefinition)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral)
+		.Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
+
+	protected GameTest() { Restart(); }
+	public void Dispose() { Restart(); }
+	static void Restart()
+	{
+		Engine.Reset();
+		foreach (var s in statics)
+		{
+			if (s.Value is IDictionary) ((IDictionary)s.Value).Clear();
+			else if (s.Value is IList && !(s.Value is Array)) ((IList)s.Value).Clear();
+			if (!s.Key.IsInitOnly) s.Key.SetValue(null, s.Value);
+		}
+	}
 
 	/// <summary>A scene object at a position.</summary>
 	protected static GameObject Obj(string name, float x = 0, float y = 0, float z = 0)

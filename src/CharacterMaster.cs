@@ -54,7 +54,6 @@ public class CharacterMaster : BaseAI
 
 	public float VelocidadAndar = 5f;
 	public float TiempoLanzado = 0.5f;
-	public float TiempoMuerto = 3f;
 
 	/// <summary>
 	/// True once the player has entered the old man's sector in this level.
@@ -139,18 +138,13 @@ public class CharacterMaster : BaseAI
 	}
 
 	/// <summary>
-	/// Dead: still until its timer ends, then full life again and the level starts over.
+	/// Dead: still, until the next level jump.
 	/// </summary>
 	private void Muerto()
 	{
 		if (initialising)
 		{
 			StopVelocity();
-		}
-		if (TimeScale > 1)
-		{
-			Revivir();
-			Application.LoadLevel(Application.loadedLevel);
 		}
 	}
 
@@ -285,7 +279,7 @@ public class CharacterMaster : BaseAI
 			return;
 		}
 		EstaMuerto = true;
-		ChangeState(Muerto, TiempoMuerto);
+		ChangeState(Muerto, 0);
 		if (OnClippoxDie != null)
 		{
 			OnClippoxDie();

@@ -163,17 +163,7 @@ public static class GameSaveSystem
 			return;
 		}
 		Dictionary<string, string> estados = Guardados(level);
-		foreach (KeyValuePair<string, string> par in pendiente)
-		{
-			if (par.Value == null)
-			{
-				estados.Remove(par.Key);
-			}
-			else
-			{
-				estados[par.Key] = par.Value;
-			}
-		}
+		Aplicar(estados, pendiente);
 		string clave = ClaveNivel(level);
 		List<string> entradas = new List<string>();
 		foreach (KeyValuePair<string, string> par in estados)
@@ -196,17 +186,7 @@ public static class GameSaveSystem
 		Dictionary<string, string> pendiente;
 		if (Pendientes.TryGetValue(level, out pendiente))
 		{
-			foreach (KeyValuePair<string, string> par in pendiente)
-			{
-				if (par.Value == null)
-				{
-					estados.Remove(par.Key);
-				}
-				else
-				{
-					estados[par.Key] = par.Value;
-				}
-			}
+			Aplicar(estados, pendiente);
 		}
 		foreach (KeyValuePair<string, string> par in estados)
 		{
@@ -224,6 +204,22 @@ public static class GameSaveSystem
 			else
 			{
 				UnityEngine.Object.Destroy(objeto);
+			}
+		}
+	}
+
+	// Lays the recorded states over the saved ones; a null state removes the object's entry.
+	static void Aplicar(Dictionary<string, string> estados, Dictionary<string, string> pendiente)
+	{
+		foreach (KeyValuePair<string, string> par in pendiente)
+		{
+			if (par.Value == null)
+			{
+				estados.Remove(par.Key);
+			}
+			else
+			{
+				estados[par.Key] = par.Value;
 			}
 		}
 	}

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -61,11 +60,11 @@ public class ProfilesTests : GameTest
 	[Fact]
 	public void ContinueWithADuplicateNameKeepsTheSlotsShownAndCreatesNothing()
 	{
-		var menu = Profiles();
+		Profiles();
 		Engine.Frame();
-		// The stand-in's text field only appends typed text, so the second slot's field is given the
-		// first slot's name as a player who cleared it and retyped would.
-		typeof(ProfilesMenu).GetField("Name2", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, "Player1");
+		Press(Engine.GuiCalls.First(c => c.Text == "Player2"));
+		Engine.Type("\b1");
+		Engine.Frame();
 		Press(Engine.GuiCalls.First(c => c.Text == "Boton"));
 		Engine.Frame();
 		Assert.Equal("Title", Application.loadedLevelName);

@@ -81,7 +81,7 @@ namespace UnityEngine
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 		/// <summary>A click on the GUI (GUI coordinates, top left origin) in the next frame.</summary>
 		public static void Click(float x, float y) { click = new Vector2(x, y); focusPoint = click; }
-		/// <summary>Text typed into the focused text field in the next frame.</summary>
+		/// <summary>Text typed into the focused text field in the next frame ('\b' erases a character).</summary>
 		public static void Type(string text) { typed = text; }
 		/// <summary>The touches of the next frame (cleared after it).</summary>
 		public static void SetTouches(params Touch[] touches) { Input.nextTouches = touches.ToList(); }

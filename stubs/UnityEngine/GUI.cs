@@ -86,7 +86,12 @@ namespace UnityEngine
 			if (Engine.focusPoint != null && abs.Contains(Engine.focusPoint.Value))
 			{
 				if (Engine.click != null && abs.Contains(Engine.click.Value)) Engine.click = null;
-				if (Engine.typed != null) { text = (text ?? "") + Engine.typed; Engine.typed = null; }
+				if (Engine.typed != null)
+				{
+					// '\b' in the typed text erases the character before it, as the backspace key does.
+					foreach (char ch in Engine.typed) text = ch != '\b' ? (text ?? "") + ch : string.IsNullOrEmpty(text) ? text : text.Substring(0, text.Length - 1);
+					Engine.typed = null;
+				}
 				if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
 			}
 			return text;

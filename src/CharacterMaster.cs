@@ -54,6 +54,7 @@ public class CharacterMaster : BaseAI
 
 	public float VelocidadAndar = 5f;
 	public float TiempoLanzado = 0.5f;
+	public float TiempoMuerto = 2f;
 
 	/// <summary>
 	/// True once the player has entered the old man's sector in this level.
@@ -138,13 +139,19 @@ public class CharacterMaster : BaseAI
 	}
 
 	/// <summary>
-	/// Dead: still, until the next level jump.
+	/// Dead: still until its timer ends (the enemies park meanwhile), then full life again and the
+	/// level starts over.
 	/// </summary>
 	private void Muerto()
 	{
 		if (initialising)
 		{
 			StopVelocity();
+		}
+		if (TimeScale > 1)
+		{
+			Revivir();
+			Application.LoadLevel(Application.loadedLevel);
 		}
 	}
 
@@ -279,7 +286,7 @@ public class CharacterMaster : BaseAI
 			return;
 		}
 		EstaMuerto = true;
-		ChangeState(Muerto, 0);
+		ChangeState(Muerto, TiempoMuerto);
 		if (OnClippoxDie != null)
 		{
 			OnClippoxDie();

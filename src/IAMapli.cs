@@ -81,11 +81,11 @@ public class IAMapli : Enemy
                 1 << LayerMask.NameToLayer("Pared") |
                 1 << LayerMask.NameToLayer("Pinchos"));
 
-        // Everything except the player, enemies and IgnoreRaycast, so a Linecast to Clippox finds
+        // Everything except the player, enemies and Ignore Raycast, so a Linecast to Clippox finds
         // only geometry in the way.
         mask2 = (1 << LayerMask.NameToLayer("Clippox") |
                 1 << LayerMask.NameToLayer("Enemigo") |
-                1 << LayerMask.NameToLayer("IgnoreRaycast"));
+                1 << LayerMask.NameToLayer("Ignore Raycast"));
 
         mask2 = ~mask2;
 

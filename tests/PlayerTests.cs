@@ -37,9 +37,11 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void DeathRaisesOnClippoxDieOnceAndHoldsThePlayerStill()
+	public void DeathRaisesOnClippoxDieOnceHoldsThePlayerStillThenTheLevelStartsOver()
 	{
 		int died = 0;
+		Levels("A1");
+		Engine.LoadLevel("A1");
 		var p = Player();
 		CharacterMaster.OnClippoxDie += () => died++;
 		p.RecibirGolpe(9);
@@ -51,6 +53,11 @@ public class PlayerTests : GameTest
 		Assert.Equal(0, p.Vida);
 		Assert.Equal("Muerto", p.stateAction.Method.Name);
 		Assert.Equal(Vector3.zero, p.rigidbody.velocity);
+		Assert.Contains("Level loaded: A1", Engine.Log);
+		Engine.RunSeconds(1.1f);
+		Assert.Equal(2, Engine.Log.FindAll(l => l == "Level loaded: A1").Count);
+		Assert.Equal(5, p.Vida);
+		Assert.Equal("Normal", p.stateAction.Method.Name);
 	}
 
 	[Fact]

@@ -110,9 +110,31 @@ public class CharacterMaster : BaseAI
 	//Estados
 
 	/// <summary>
-	/// Walks with the held button: 1 left, 2 right, anything else stands still.
+	/// Walks with the held button; a body going down is falling.
 	/// </summary>
 	private void Normal()
+	{
+		Andar();
+		if (thisRigidbody.velocity.y < 0)
+		{
+			ChangeState(Cayendo, 0);
+		}
+	}
+
+	/// <summary>
+	/// Falling: walks as in Normal until the body no longer goes down.
+	/// </summary>
+	private void Cayendo()
+	{
+		Andar();
+		if (thisRigidbody.velocity.y >= 0)
+		{
+			ChangeState(Normal, 0);
+		}
+	}
+
+	// Button 1 walks left, 2 right, anything else stands still.
+	private void Andar()
 	{
 		float direccion = 0;
 		if (Boton == 1)

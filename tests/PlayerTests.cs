@@ -37,6 +37,19 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void APlayerGoingDownIsFallingUntilItStops()
+	{
+		var p = Player();
+		Engine.Frame();
+		p.rigidbody.velocity = new Vector3(0, -3, 0);
+		Engine.Frame();
+		Assert.Equal("Cayendo", p.stateAction.Method.Name);
+		p.StopVelocity();
+		Engine.Frame();
+		Assert.Equal("Normal", p.stateAction.Method.Name);
+	}
+
+	[Fact]
 	public void DeathRaisesOnClippoxDieOnceHoldsThePlayerStillThenTheLevelStartsOver()
 	{
 		int died = 0;

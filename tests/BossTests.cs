@@ -8,15 +8,10 @@ public class BossTests : GameTest
 	// ---- scene pieces ----
 
 	/// <summary>The level "Nivel" loaded, and the player "Clippox" (kept across loads) standing there.</summary>
-	static CharacterMaster Player(float x, float y)
+	static new CharacterMaster Player(float x, float y)
 	{
 		if (Application.loadedLevelName != "Nivel") { Levels("Nivel"); Engine.LoadLevel("Nivel"); }
-		return Add<CharacterMaster>("Clippox", x, y, c =>
-		{
-			c.gameObject.tag = "Clippox";
-			c.gameObject.AddComponent<Rigidbody>();
-			c.gameObject.AddComponent<BoxCollider>();
-		});
+		return GameTest.Player(x, y);
 	}
 
 	/// <summary>Gives the enemy a sprite, an audio source, a renderer, a trigger collider and a clip named after each clip field.</summary>

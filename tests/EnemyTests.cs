@@ -16,15 +16,11 @@ public class EnemyTests : GameTest
 	}
 
 	/// <summary>The player as a level has it: named and tagged "Clippox", on its layer, with body and box.</summary>
-	static CharacterMaster Player(float x, float y)
+	static new CharacterMaster Player(float x, float y)
 	{
-		return Add<CharacterMaster>("Clippox", x, y, c =>
-		{
-			c.tag = "Clippox";
-			c.gameObject.layer = LayerMask.NameToLayer("Clippox");
-			c.gameObject.AddComponent<Rigidbody>();
-			c.gameObject.AddComponent<BoxCollider>();
-		});
+		var p = GameTest.Player(x, y);
+		p.gameObject.layer = LayerMask.NameToLayer("Clippox");
+		return p;
 	}
 
 	/// <summary>An enemy as a level has it: on layer "Enemigo", with a trigger box, sound, renderer and sprite.</summary>

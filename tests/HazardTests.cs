@@ -3,17 +3,6 @@ using Xunit;
 
 public class HazardTests : GameTest
 {
-	/// <summary>The player as the levels find it: named and tagged Clippox, with a body and a box.</summary>
-	static CharacterMaster Player(float x = 0, float y = 0)
-	{
-		return Add<CharacterMaster>("Clippox", x, y, c =>
-		{
-			c.gameObject.tag = "Clippox";
-			c.gameObject.AddComponent<Rigidbody>();
-			c.gameObject.AddComponent<BoxCollider>();
-		});
-	}
-
 	/// <summary>A blade as the levels build it: the carriage holds DanioPinchos, its child the spinning blade.</summary>
 	static GameObject Blade(System.Action<CuchillaGiratoria> setUp)
 	{

@@ -45,6 +45,16 @@ public abstract class GameTest : IDisposable
 		go.SetActive(true);
 		return c;
 	}
+	/// <summary>The player as the levels find it: named and tagged Clippox, with a body and a box.</summary>
+	protected static CharacterMaster Player(float x = 0, float y = 0)
+	{
+		return Add<CharacterMaster>("Clippox", x, y, c =>
+		{
+			c.gameObject.tag = "Clippox";
+			c.gameObject.AddComponent<Rigidbody>();
+			c.gameObject.AddComponent<BoxCollider>();
+		});
+	}
 	/// <summary>The main camera, orthographic, at the origin.</summary>
 	protected static Camera MainCamera(float x = 0, float y = 0)
 	{

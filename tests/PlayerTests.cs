@@ -3,17 +3,6 @@ using Xunit;
 
 public class PlayerTests : GameTest
 {
-	/// <summary>The player as the levels find it: named and tagged Clippox, with a body and a box.</summary>
-	static CharacterMaster Player(float x = 0, float y = 0)
-	{
-		return Add<CharacterMaster>("Clippox", x, y, c =>
-		{
-			c.gameObject.tag = "Clippox";
-			c.gameObject.AddComponent<Rigidbody>();
-			c.gameObject.AddComponent<BoxCollider>();
-		});
-	}
-
 	[Fact]
 	public void AHitTakesLifeAndThrowsThePlayerToTheSideItsCodeNames()
 	{

@@ -271,4 +271,15 @@ public class HazardTests : GameTest
 		Engine.Frame();
 		Assert.Single(Object.FindObjectsOfType<BolaEnergia>());
 	}
+
+	[Fact]
+	public void ParticleStartPrewarmsItsEmitter()
+	{
+		var go = Obj("Smoke");
+		var emitter = go.AddComponent<ParticleEmitter>();
+		emitter.maxEmission = 10;
+		go.AddComponent<ParticleStart>();
+		Engine.Frame();
+		Assert.Equal(70, emitter.particleCount);
+	}
 }

@@ -55,6 +55,8 @@ public abstract class GameTest : IDisposable
 			c.gameObject.AddComponent<BoxCollider>();
 		});
 	}
+	/// <summary>A blank texture of that name and size.</summary>
+	protected static Texture2D Tex(string name, int w, int h) { return new Texture2D(name) { width = w, height = h }; }
 	/// <summary>The main camera, orthographic, at the origin.</summary>
 	protected static Camera MainCamera(float x = 0, float y = 0)
 	{

@@ -352,11 +352,12 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void ToLevelWithTimeLoadsItsLevelAfterItsTime()
+	public void ToLevelWithTimeLoadsItsLevelItsTimeAfterItsSceneStarts()
 	{
-		Levels("Intro", "Menu");
+		Engine.RegisterLevel("Intro", () => Add<ToLevelWithTime>("Timer", setUp: t => { t.time = 1f; t.Level = "Menu"; }));
+		Levels("Menu");
+		Engine.RunSeconds(2f);
 		Engine.LoadLevel("Intro");
-		Add<ToLevelWithTime>("Timer", setUp: t => { t.time = 1f; t.Level = "Menu"; });
 		Engine.RunSeconds(0.9f);
 		Assert.Equal("Intro", Application.loadedLevelName);
 		Engine.RunSeconds(0.2f);

@@ -180,13 +180,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>The method a message of that name reaches: the most-derived class that declares one.</summary>
-		internal static MethodInfo FindMethod(Type type, string name, int args, bool allowStatic)
+		internal static MethodInfo FindMethod(Type type, string name, int args)
 		{
 			string key = type.FullName + ":" + name + ":" + args;
 			MethodInfo found;
 			lock (methodCache) if (methodCache.TryGetValue(key, out found)) return found;
 			var flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			if (allowStatic) flags |= BindingFlags.Static;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				var ms = t.GetMethods(flags).Where(m => m.Name == name && !m.IsGenericMethod && m.GetParameters().Length <= 1).ToList();
@@ -221,7 +220,7 @@ namespace UnityEngine
 		/// <summary>Calls a script's method by name; a method returning IEnumerator starts as a coroutine.</summary>
 		internal static bool Call(MonoBehaviour b, string name, object arg = null, bool hasArg = false)
 		{
-			MethodInfo m = FindMethod(b.GetType(), name, hasArg ? 1 : 0, false);
+			MethodInfo m = FindMethod(b.GetType(), name, hasArg ? 1 : 0);
 			if (m == null) return false;
 			var r = InvokeMethod(b, m, arg) as IEnumerator;
 			if (r != null && !b.destroyed) StartCoroutine(b, r, name);

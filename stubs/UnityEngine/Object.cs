@@ -140,7 +140,6 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
-			if (c is Transform) { }
 			Engine.ComponentAdded(c);
 			return c;
 		}
@@ -305,7 +304,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1, false);
+			MethodInfo m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			object result = Engine.InvokeMethod(this, m, value);
 			var routine = result as IEnumerator;

@@ -37,7 +37,6 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return int.TryParse(Get(key), out v) ? v : defaultValue; }
@@ -76,7 +75,6 @@ namespace UnityEngine
 			}
 			return placeholders;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public class AssetBundle : Object
@@ -97,7 +95,6 @@ namespace UnityEngine
 		internal static void Clear() { cached.Clear(); }
 		internal static void Add(string url, int version) { cached.Add(url + "#" + version); }
 		public static bool IsVersionCached(string url, int version) { return cached.Contains(url + "#" + version); }
-		public static bool CleanCache() { cached.Clear(); return true; }
 	}
 
 	/// <summary>A download. file:// reads the file; http:// fetches through HttpClient, which honours the http proxy setting.</summary>

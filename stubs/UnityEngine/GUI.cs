@@ -17,7 +17,6 @@ namespace UnityEngine
 		public int fontSize;
 		public TextAnchor alignment;
 		public FontStyle fontStyle;
-		public bool wordWrap;
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other) { if (other != null) { font = other.font; normal = other.normal; fontSize = other.fontSize; alignment = other.alignment; } }
 	}
@@ -97,7 +96,6 @@ namespace UnityEngine
 			return text;
 		}
 		public static void SetNextControlName(string name) { }
-		public static void FocusControl(string name) { }
 
 		public static void BeginGroup(Rect r) { groups.Push(offset); offset = new Vector2(offset.x + r.x, offset.y + r.y); }
 		public static void BeginGroup(Rect r, GUIStyle style) { BeginGroup(r); }

@@ -25,7 +25,6 @@ namespace UnityEngine
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 
 	public struct RaycastHit
@@ -44,7 +43,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject == null ? null : gameObject.collider; } }
 		public Transform transform { get { return gameObject == null ? null : gameObject.transform; } }
 		public Rigidbody rigidbody { get { return gameObject == null ? null : gameObject.rigidbody; } }
-		public Vector3 relativeVelocity;
 		public Collision(GameObject other) { gameObject = other; }
 	}
 
@@ -87,7 +85,6 @@ namespace UnityEngine
 		public float drag;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public bool freezeRotation;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -110,7 +107,6 @@ namespace UnityEngine
 			if (!isKinematic) angularVelocity += mode == ForceMode.Force ? torque * (Time.fixedDeltaTime / mass) : mode == ForceMode.Impulse ? torque / mass : torque;
 		}
 		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		internal void Step(float dt)
 		{
@@ -122,8 +118,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = ~0;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance, DefaultRaycastLayers); }

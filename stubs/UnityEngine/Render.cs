@@ -1,5 +1,5 @@
 // Engine stand-in: what is drawn (textures, materials, renderers), the orthographic camera,
-// and the device's effects (particles, lines, GUI textures, lights). Nothing is rendered.
+// and the device's effects (particles, lines, GUI textures). Nothing is rendered.
 using System.Linq;
 
 namespace UnityEngine
@@ -25,8 +25,6 @@ namespace UnityEngine
 		public Material() { name = ""; }
 		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; shader = source.shader; }
 		public Material(Shader shader) { this.shader = shader; name = ""; }
-		public void SetColor(string property, Color c) { color = c; }
-		public Color GetColor(string property) { return color; }
 	}
 
 	public class Renderer : Component
@@ -57,27 +55,23 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public Vector3[] positions = new Vector3[2];
-		public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
 		public void SetPosition(int index, Vector3 position)
 		{
 			if (index >= positions.Length) System.Array.Resize(ref positions, index + 1);
 			positions[index] = position;
 		}
-		public void SetWidth(float start, float end) { }
 	}
 
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
+		public float maxEmission;
 		public bool enabled = true;
-		public float minEmission, maxEmission, minEnergy, maxEnergy;
-		public Vector3 worldVelocity, localVelocity;
 		/// <summary>How many particles it has emitted so far.</summary>
 		public int particleCount;
 		public void Emit() { particleCount++; }
 		public void Emit(int count) { particleCount += count; }
 		public void Simulate(float deltaTime) { if (emit) particleCount += Mathf.Max(1, (int)(maxEmission * deltaTime)); }
-		public void ClearParticles() { particleCount = 0; }
 	}
 
 	public class GUITexture : Behaviour
@@ -87,25 +81,12 @@ namespace UnityEngine
 		public Color color = Color.gray;
 	}
 
-	public enum LightType { Spot, Directional, Point }
-	public class Light : Behaviour
-	{
-		public float intensity = 1f;
-		public float range = 10f;
-		public Color color = Color.white;
-		public LightType type = LightType.Point;
-	}
-
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float depth;
-		public Color backgroundColor = Color.black;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main

@@ -36,14 +36,10 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.IPhonePlayer;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data");
-		public static string persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-persistent");
-		public static int levelCount { get { return Engine.LevelCount; } }
 		internal static void Reset() { loadedLevel = -1; loadedLevelName = ""; platform = RuntimePlatform.IPhonePlayer; systemLanguage = SystemLanguage.English; }
 		/// <summary>Loads the level at the end of this frame.</summary>
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
-		public static void Quit() { Engine.Log.Add("Application.Quit"); }
-		public static void OpenURL(string url) { Engine.Log.Add("OpenURL " + url); }
 	}
 
 	public static class Screen
@@ -99,7 +95,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration;
-		public static bool multiTouchEnabled = true;
 
 		internal static void Reset()
 		{
@@ -120,7 +115,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseHeld && mouseWas; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysWere.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && keysWere.Contains(key); }
 		public static float GetAxis(string axis) { float v; return axes.TryGetValue(axis, out v) ? v : 0f; }
 	}
 }

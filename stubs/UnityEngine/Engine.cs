@@ -66,7 +66,6 @@ namespace UnityEngine
 
 		/// <summary>Adds a level to the build settings; its index is the order of registration.</summary>
 		public static void RegisterLevel(string name, Action build) { levels.Add(new Level { Name = name, Build = build }); }
-		internal static int LevelCount { get { return levels.Count; } }
 
 		/// <summary>Loads a level at once (the first one when none is named).</summary>
 		public static void LoadLevel(string name = null) { DoLoad(name ?? (object)0); }
@@ -446,11 +445,6 @@ namespace UnityEngine
 			if (i >= 0 && name != "") return i;
 			if (!layers.ContainsKey(name)) layers[name] = 8 + layers.Count;
 			return layers[name];
-		}
-		internal static string LayerName(int layer)
-		{
-			if (layer < builtinLayers.Length) return builtinLayers[layer];
-			return layers.FirstOrDefault(p => p.Value == layer).Key ?? "";
 		}
 		static void UpdateVisibility()
 		{

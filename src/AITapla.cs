@@ -574,10 +574,10 @@ public class AITapla : Enemy {
 		if (col.tag == "Clippox" && stateAction != new StateFunc (Attack) && !Congelado) {
 				if (Clippox.position.x < thisTransform.position.x) {
 					UPSound.PlayOneShot(Enviste, VolumenEfectos);
-					ClippoxS.RecibirGolpeLanzar (16);
+					ClippoxS.RecibirGolpeLanzar (15);
 				} else {
 					UPSound.PlayOneShot(Enviste, VolumenEfectos);
-					ClippoxS.RecibirGolpeLanzar (15);
+					ClippoxS.RecibirGolpeLanzar (16);
 				}	
 			
 			if (!Congelado)

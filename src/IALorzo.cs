@@ -405,10 +405,12 @@ public class IALorzo : Enemy {
 					else {
 						UPSound.PlayOneShot(Ataque2,VolumenEfectos);
 					}
+					Ataques++;
+					ClippoxS.RecibirGolpe(1);	
+					ChangeState(EsperarEntreAtaques , 0.7f);
 				}
-				Ataques++;
-				ClippoxS.RecibirGolpe(1);	
-				ChangeState(EsperarEntreAtaques , 0.7f);
+				else
+					ChangeState(Idle, 1f);
 			}
 			else if (Physics.Raycast(thisTransform.position, Vector3.right, out hit,  5.0f, mask)) {
 				if (hit.transform.tag == "Clippox") {// clipox is infront of me
@@ -425,6 +427,8 @@ public class IALorzo : Enemy {
 					ClippoxS.RecibirGolpe(1);	
 					ChangeState(EsperarEntreAtaques , 0.7f);
 				}
+				else
+					ChangeState(Idle, 1f);
 			}
 			else
 				ChangeState(Idle, 1f);//Si no le detecta al lado para atacar

@@ -703,11 +703,9 @@ public class IAMapli : Enemy
     {
         if (initialising)
         {
-            // Only the right-facing branch resets Colisiones, so a fall that starts facing left
-            // can end on collisions counted earlier.
+            Colisiones = 0;
             if (DirectionRight)
             {
-                Colisiones = 0;
                 Sprite.PlayAnim(3);
             }
             else

@@ -4,7 +4,6 @@ public class Level : MonoBehaviour {
 
     void OnGUI()
     {
-        // Label starts 50 px from the right edge, so longer scene names run off screen.
-        GUI.Label(new Rect(Screen.width - 50, 10, 200, 30), Application.loadedLevelName);
+        GUI.Label(new Rect(Screen.width - 200, 10, 200, 30), Application.loadedLevelName);
     }
 }

@@ -56,6 +56,7 @@ public class NGUIText : MonoBehaviour {
 		else
 		{
 			LabelJapo.text = Texto[3];
+			LabelLat.text = string.Empty;
 		}
 		
 	}

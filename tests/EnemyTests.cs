@@ -115,6 +115,17 @@ public class EnemyTests : GameTest
 	}
 
 	[Fact]
+	public void AITaplaThrowsAPlayerWhoTouchesItFromItsLeftToTheLeft()
+	{
+		AITapla tapla = null;
+		Level(-1, 30, () => tapla = Tapla(0));
+		Engine.Frame();
+		tapla.SendMessage("OnTriggerEnter", player.collider);
+		Assert.Equal("HitThrowState", State(player));
+		Assert.True(player.rigidbody.velocity.x < 0);
+	}
+
+	[Fact]
 	public void AITaplaReelsFromTwoBlowsAndBacksOffAtTheThird()
 	{
 		AITapla tapla = null;
@@ -227,6 +238,22 @@ public class EnemyTests : GameTest
 		Assert.Equal("HitThrowState", State(player));
 		Assert.True(player.rigidbody.velocity.x > 0);
 		Assert.Equal(4, player.Vida);
+	}
+
+	[Theory]
+	[InlineData(-3, 6)]
+	[InlineData(3, -6)]
+	public void IALorzoStruckFromAfarSparesAPlayerOutOfReachAndIdlesWhenItsRayFindsAWall(float wall, float at)
+	{
+		IALorzo lorzo = null;
+		Level(at, 0, () => { lorzo = Lorzo(0); Block("Pared", wall, 0); });
+		UnityEngine.Random.seed = 3;
+		Engine.Frame();
+		lorzo.Lanzazo();
+		Assert.Equal("EstadoLanzazo", State(lorzo));
+		Engine.RunSeconds(0.6f);
+		Assert.Equal(5, player.Vida);
+		Assert.Equal("Idle", State(lorzo));
 	}
 
 	[Fact]
@@ -347,6 +374,22 @@ public class EnemyTests : GameTest
 		Assert.Equal("WalkRight", State(mapli));
 		Assert.Equal(-2.5f, mapli.transform.position.y, 3);
 		Assert.Equal(180, mapli.transform.eulerAngles.z, 1);
+	}
+
+	[Fact]
+	public void IAMapliOnTheUndersideDropsOnAPlayerBelowAndKeepsFallingInTheAir()
+	{
+		IAMapli mapli = null;
+		Level(0, -10, () => { Block("Suelo", 0, 0, 40); mapli = Mapli(0, -2.5f); });
+		mapli.Direction = 0;
+		mapli.transform.eulerAngles = new Vector3(0, 0, 180);
+		Engine.Frame();
+		Assert.Equal("Fall", State(mapli));
+		mapli.SendMessage("OnCollisionEnter", new Collision(GameObject.Find("Suelo")));
+		Engine.RunSeconds(2.1f);
+		Assert.Equal("Falling", State(mapli));
+		Engine.Frames(2);
+		Assert.Equal("Falling", State(mapli));
 	}
 
 	[Fact]

@@ -326,6 +326,7 @@ public class MenuTests : GameTest
 			text.gameObject.SetActive(false);
 			text.gameObject.SetActive(true);
 			Assert.Equal("こんにちは", japo.text);
+			Assert.Equal("", lat.text);
 		}
 		Add<Text>("Box", setUp: t => { t.Texto = Hello; t.LabelJapo = japo; });
 		Engine.Frame();

@@ -80,7 +80,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return selfActive; } }
 		internal bool keepOnLoad;
 		internal bool isPrefab;
-		internal bool awoken;
 		public string tag = "Untagged";
 		public int layer;
 		public Transform transform { get; private set; }

@@ -80,7 +80,7 @@ public class DownloadTests : GameTest
 	}
 
 	[Fact]
-	public void DownloadLightsAGemForEachBundleThenGoesToUsaCascos()
+	public void DownloadLightsAGemForEachBundleThenGoesToUsaCascosAndLaterServesThemFromTheCache()
 	{
 		using (var server = new BundleServer(Folder("Mundo1.unity3d", "Roca\n", "Mundo2.unity3d", "Arbol\n")))
 		{
@@ -92,6 +92,16 @@ public class DownloadTests : GameTest
 			Engine.Frame();
 			Assert.Equal("gema", gems[1].spriteName);
 			Assert.Equal("Download", Application.loadedLevelName);
+			Engine.RunSeconds(1.1f);
+			Assert.Equal("UsaCascos", Application.loadedLevelName);
+		}
+		using (var offline = new BundleServer(Folder()))
+		{
+			offline.UseAsProxy();
+			var gems = DownloadScreen(Add<UILabel>("Label"));
+			Engine.Frames(3);
+			Assert.Equal("gema", gems[0].spriteName);
+			Assert.Equal("gema", gems[1].spriteName);
 			Engine.RunSeconds(1.1f);
 			Assert.Equal("UsaCascos", Application.loadedLevelName);
 		}

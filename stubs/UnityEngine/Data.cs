@@ -91,10 +91,12 @@ namespace UnityEngine
 
 	public static class Caching
 	{
-		static readonly HashSet<string> cached = new HashSet<string>();
+		/// <summary>What was fetched, by url and version.</summary>
+		static readonly Dictionary<string, string> cached = new Dictionary<string, string>();
 		internal static void Clear() { cached.Clear(); }
-		internal static void Add(string url, int version) { cached.Add(url + "#" + version); }
-		public static bool IsVersionCached(string url, int version) { return cached.Contains(url + "#" + version); }
+		internal static void Add(string url, int version, string text) { cached[url + "#" + version] = text; }
+		internal static string Get(string url, int version) { string text; return cached.TryGetValue(url + "#" + version, out text) ? text : null; }
+		public static bool IsVersionCached(string url, int version) { return cached.ContainsKey(url + "#" + version); }
 	}
 
 	/// <summary>A download. file:// reads the file; http:// fetches through HttpClient, which honours the http proxy setting.</summary>
@@ -124,13 +126,16 @@ namespace UnityEngine
 			catch (Exception e) { error = e.Message; }
 			isDone = true;
 		}
+		WWW() { }
+		/// <summary>Builds the bundle from the cache when that version is there; else fetches it and caches it.</summary>
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
-			var w = new WWW(url);
+			string cachedText = Caching.Get(url, version);
+			var w = cachedText != null ? new WWW { url = url, text = cachedText, isDone = true } : new WWW(url);
 			if (w.error == null)
 			{
 				w.assetBundle = new AssetBundle(w.text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
-				Caching.Add(url, version);
+				Caching.Add(url, version, w.text);
 			}
 			return w;
 		}

@@ -470,13 +470,15 @@ public class CharacterMaster : BaseAI
 		Boton = 0;
 	}
 
+	// The keys, or the scene's on-screen hold buttons: 0 walks left, 1 right.
 	private int BotonReal()
 	{
-		if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A))
+		InputSystem pantalla = (InputSystem)FindObjectOfType(typeof(InputSystem));
+		if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A) || (pantalla != null && pantalla.ButtonsHold[0].Active))
 		{
 			return 1;
 		}
-		if (Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D))
+		if (Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D) || (pantalla != null && pantalla.ButtonsHold[1].Active))
 		{
 			return 2;
 		}

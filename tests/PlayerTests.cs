@@ -26,6 +26,28 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void AFingerHeldOnTheScenesHoldButtonsWalksThePlayer()
+	{
+		Engine.SetScreen(1000, 500);
+		var p = Player();
+		Add<InputSystem>("Input", setUp: i =>
+		{
+			i.RectButtonsTap = new Rect[0];
+			i.ButtonsHold = new[] { new Button(new Rect(0, 0, 20, 30)) { HoldTime = 0.1f }, new Button(new Rect(80, 0, 20, 30)) { HoldTime = 0.1f } };
+		});
+		foreach (float x in new[] { 900f, 100f })
+		{
+			float before = p.transform.position.x;
+			for (int i = 0; i < 52; i++)
+			{
+				Engine.SetTouches(new Touch(0, new Vector2(x, 50), i == 0 ? TouchPhase.Began : i < 51 ? TouchPhase.Stationary : TouchPhase.Ended));
+				Engine.Frame();
+			}
+			Assert.Equal(x > 500 ? 4.4f : -4.4f, p.transform.position.x - before, 0.3f);
+		}
+	}
+
+	[Fact]
 	public void APlayerGoingDownIsFallingUntilItStops()
 	{
 		var p = Player();

@@ -470,10 +470,16 @@ public class CharacterMaster : BaseAI
 		Boton = 0;
 	}
 
+	// The scene's on-screen buttons, found again after a level load destroys them.
+	private InputSystem pantalla;
+
 	// The keys, or the scene's on-screen hold buttons: 0 walks left, 1 right.
 	private int BotonReal()
 	{
-		InputSystem pantalla = (InputSystem)FindObjectOfType(typeof(InputSystem));
+		if (pantalla == null)
+		{
+			pantalla = (InputSystem)FindObjectOfType(typeof(InputSystem));
+		}
 		if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A) || (pantalla != null && pantalla.ButtonsHold[0].Active))
 		{
 			return 1;

@@ -68,6 +68,13 @@ public class MenuTests : GameTest
 		Assert.Equal("Tuto1HD", Call("Tuto1HD").Text);
 		Assert.Equal(2048, Call("Tuto1HD").Rect.width);
 		Assert.Equal("FondoHD", GameObject.Find("Back").renderer.material.mainTexture.name);
+		// No HD art for this one: it keeps its own at double size.
+		var wide = Obj("Marco").AddComponent<GUITexture>();
+		wide.texture = new Texture2D("Marco"); wide.pixelInset = new Rect(10, 20, 100, 60);
+		Add<Auto3GGUITexture>("AutoHD", setUp: a => a.texture = wide);
+		Engine.Frame();
+		Assert.Equal("Marco", wide.texture.name);
+		Assert.Equal(new Rect(20, 40, 200, 120).ToString(), wide.pixelInset.ToString());
 
 		Engine.SetScreen(480, 320);
 		var gui = Obj("Hud").AddComponent<GUITexture>();

@@ -18,7 +18,7 @@ public class BSOPlayer : BaseAIRealTime
 	}
 	
 	public	void	CancelFadeIn(){
-		StopCoroutine("FadeIn");
+		ChangeState(nullState, 1.0f);
 	}
 	
 	private	void	FadeIn(){

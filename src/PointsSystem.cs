@@ -51,7 +51,11 @@ public class PointCollector : MonoBehaviour
         {
             Sprite.PlayAnim(1);
             // If PSystem is still null afterwards, Update keeps retrying the lookup.
-            PSystem = GameObject.Find("Clippox").GetComponent<PointSystem>();
+            GameObject Clippox = GameObject.Find("Clippox");
+            if (Clippox)
+            {
+                PSystem = Clippox.GetComponent<PointSystem>();
+            }
             Actived = false;
         }
     }

@@ -67,7 +67,9 @@ public class ScrollingText : MonoBehaviour {
 		if( !HideGUI ) { 
 		
 			// Scroll distance depends on elapsed time, so the speed is per second, not per frame.
-			off += Time.deltaTime*Speed;
+			// OnGUI runs once per event, so it advances on the repaint only.
+			if(Event.current.type == EventType.Repaint)
+				off += Time.deltaTime*Speed;
 		
 			
 			if(Idioma != 3) {

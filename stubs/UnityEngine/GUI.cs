@@ -8,6 +8,10 @@ namespace UnityEngine
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
+	/// <summary>The event OnGUI is handling: the stand-in's one OnGUI pass a frame is its repaint.</summary>
+	public enum EventType { Repaint }
+	public class Event { public static readonly Event current = new Event(); public EventType type { get { return EventType.Repaint; } } }
+
 	public class GUIStyleState { public Color textColor = Color.black; public Texture2D background; }
 
 	public class GUIStyle

@@ -162,16 +162,15 @@ public class InputSystem : MonoBehaviour
                 TouchinfoParent touch = default(TouchinfoParent);
 				
                 touch.GestureStationary = false;
-                // Records are matched by the loop index i, not by Touch.fingerId, so a record
-                // belongs to whatever touch sits at that position in Input.GetTouch order.
-                touch.FingerID = i;
+                // Records are matched by Touch.fingerId, which stays with the finger while the
+                // touch list shifts as other fingers lift.
+                touch.FingerID = Input.GetTouch(i).fingerId;
                 touch.First = new Touchinfo(Input.GetTouch(i).position);
 				
                 InfoTouches.Add(touch);
 				
-                // FirstTouch and LastTouch hold only the most recent begin and end across all
-                // fingers; the swipe test and the debug overlay use these rather than the
-                // per-finger record.
+                // FirstTouch and LastTouch hold the most recent begin and end across all
+                // fingers; the swipe test first sets FirstTouch to the ending finger's own start.
                 FirstTouch = new Touchinfo(Input.GetTouch(i).position);
             }
 			
@@ -187,7 +186,7 @@ public class InputSystem : MonoBehaviour
                         {
                             TouchinfoParent touche = InfoTouches[j];
 
-                            if (touche.FingerID == i)
+                            if (touche.FingerID == Input.GetTouch(i).fingerId)
                             {
 	                            // The hold time grows only in frames where the touch is stationary
 	                            // inside the rect, so moving a finger pauses the count without
@@ -212,10 +211,10 @@ public class InputSystem : MonoBehaviour
 							}
                         }
                     }
-                    else
+                    else if (Input.touchCount == 1)
                     {
-                    	// Any finger that is stationary outside this rect clears its Active flag,
-                    	// even if another finger is holding it.
+                    	// A lone finger that is stationary outside this rect clears its Active flag;
+                    	// with more fingers down another one may be holding it.
                     	ButtonsHold[p].Active = false;
                     }
                 }
@@ -224,13 +223,13 @@ public class InputSystem : MonoBehaviour
 			
             if (Input.GetTouch(i).phase == TouchPhase.Ended)
             {	
-                int index = 0;
+                int index = -1;
 									
                 for (int j = 0; j < InfoTouches.Count; j++)
                 {
                     TouchinfoParent touch = InfoTouches[j];
 
-                    if (touch.FingerID == i)
+                    if (touch.FingerID == Input.GetTouch(i).fingerId)
                     {	
                         TouchinfoParent touche = InfoTouches[j];
                         touche.Last = new Touchinfo(Input.GetTouch(i).position);
@@ -249,9 +248,8 @@ public class InputSystem : MonoBehaviour
                     ButtonsHold[b].Active = false;
                 }		
 				
-                // index stays 0 when no record matches, so a guard on Count keeps RemoveAt in
-                // range; with no match the first record is processed instead.
-                if (InfoTouches.Count > index)
+                // index stays -1 when no record matches, and then no record is processed.
+                if (index >= 0)
                 {
                     TouchinfoParent current = InfoTouches[index];
                     if (current.GestureStationary)
@@ -301,7 +299,7 @@ public class InputSystem : MonoBehaviour
                                 {
                                     TouchinfoParent other = InfoTouches[t];
 
-                                    if (other.FingerID == i)
+                                    if (other.FingerID == Input.GetTouch(i).fingerId)
                                     {
                                         canErase = true;
                                         indexFingerID = t;     
@@ -320,6 +318,7 @@ public class InputSystem : MonoBehaviour
 						
                         // Movement Gesture - Begin
 						
+                        FirstTouch = touch.First;
                         if (TimeDistance(FirstTouch, LastTouch) > 0.1f && Mathf.Abs(Distance(FirstTouch, LastTouch)) > 20.0f)
                         {
                             // Subtracting gives the movement vector in startPosition and the
@@ -688,9 +687,9 @@ public class InputSystem : MonoBehaviour
                             //CheckDir Gesture - End
 							
 							
-                            InfoTouches.RemoveAt(index);
 
                         }	
+                        InfoTouches.RemoveAt(index);
                         // Movement Gesture - End
                     }
                 }

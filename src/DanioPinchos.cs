@@ -19,9 +19,9 @@ public class DanioPinchos : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Debug.Log((thisTransform.position - Clippox.position).sqrMagnitude);
 		
 		if(Clippox != null){
+			Debug.Log((thisTransform.position - Clippox.position).sqrMagnitude);
 			if(Time.frameCount % 2 == 0){
 				
 			

@@ -31,18 +31,22 @@ public class RayoGaspa : BaseAI
 		if(direccion==0)
 			LOS*=-1;
 		
-		transform.position = new Vector3(Target.transform.position.x + LOS,transform.position.y,0);
+		// With no player the bolt stays where it was spawned.
+		if(Target!=null)
+		{
+			transform.position = new Vector3(Target.transform.position.x + LOS,transform.position.y,0);
 		
-		RaycastHit h;
-		// Casts down from the player's height at the new x, up to 20 units, to land the bolt on
-		// the ground; 0.5 below the hit point.
-		if(Physics.Raycast(new Vector3(transform.position.x, Target.transform.position.y, 0), Vector3.down, out h, 20, Suelo))
-		{
-			transform.position = new Vector3(transform.position.x, h.point.y-0.5f,0);	
-		}
-		else if(Physics.Raycast(Target.transform.position, Vector3.down, out h, 20, Suelo))
-		{
-			transform.position = new Vector3(Target.transform.position.x, h.point.y-0.5f,0);	
+			RaycastHit h;
+			// Casts down from the player's height at the new x, up to 20 units, to land the bolt on
+			// the ground; 0.5 below the hit point.
+			if(Physics.Raycast(new Vector3(transform.position.x, Target.transform.position.y, 0), Vector3.down, out h, 20, Suelo))
+			{
+				transform.position = new Vector3(transform.position.x, h.point.y-0.5f,0);	
+			}
+			else if(Physics.Raycast(Target.transform.position, Vector3.down, out h, 20, Suelo))
+			{
+				transform.position = new Vector3(Target.transform.position.x, h.point.y-0.5f,0);	
+			}
 		}
 		ChangeState(Aviso,2f);
 		

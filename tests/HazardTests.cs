@@ -213,6 +213,18 @@ public class HazardTests : GameTest
 	}
 
 	[Fact]
+	public void LightningWithNoPlayerStillWarnsStrikesAndClearsItself()
+	{
+		var rayo = Child("RayoGaspa", "Rayo");
+		var r = rayo.AddComponent<RayoGaspa>();
+		r.Sprite = rayo.AddComponent<PackedSprite>();
+		Engine.Frame();
+		Assert.Equal(2, r.Sprite.CurAnimIndex);
+		Engine.RunSeconds(3.5f);
+		Assert.Null(GameObject.Find("Rayo"));
+	}
+
+	[Fact]
 	public void EyesBlinkOnlyFromTheScreenEdgeWhileThePlayerIsCentred()
 	{
 		MainCamera();

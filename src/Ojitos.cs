@@ -16,7 +16,8 @@ public class Ojitos : BaseAI
 		thisTransform = transform;
 		ScreenWidth = Screen.width;
 		ScreenHeight = Screen.height;
-		Clippox = GameObject.Find("Clippox").GetComponent<Transform>();
+		GameObject clip = GameObject.Find("Clippox");
+		if(clip != null) Clippox = clip.GetComponent<Transform>();
 		
 		ChangeState(WaitAfterFire, Frecuency);
 	}
@@ -24,7 +25,7 @@ public class Ojitos : BaseAI
 	// Update is called once per frame
 	private void Update ()
 	{
-		if(Clippox == null) Clippox = GameObject.Find("Clippox").GetComponent<Transform>();
+		if(Clippox == null && GameObject.Find("Clippox") != null) Clippox = GameObject.Find("Clippox").GetComponent<Transform>();
 		
 		if(stateAction != null && Clippox != null){
 			stateAction();

@@ -52,8 +52,10 @@ public class ChangeCameraFocusAndPlayVideo : BaseAIRealTime
 	void Base() 
 	{
 		// Touch positions count from the bottom of the screen, so this rectangle is the button
-		// drawn in OnGUI, which counts from the top.
+		// drawn in OnGUI, which counts from the top; 480 wide or less it is drawn half size.
 		Rect ButtonArea = new Rect(Screen.width * 0.5f - Button.width * 0.5f - VariacioniPad, ButtonIncrease - Button.height, Button.width, Button.height);
+		if (Screen.width <= 480)
+			ButtonArea = new Rect(Screen.width * 0.5f - Button.width * 0.25f - VariacioniPad, ButtonIncrease * 0.5f - Button.height, Button.width * 0.5f, Button.height);
 		
 		if (!AutoFocus && !Focused)
 		{

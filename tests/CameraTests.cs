@@ -196,6 +196,23 @@ public class CameraTests : GameTest
 	}
 
 	[Fact]
+	public void VideoSpotFocusesOnATapOnItsHalfSizeButtonOnly()
+	{
+		Level();
+		var spot = Add<ChangeCameraFocusAndPlayVideo>("Video", setUp: f => { f.FocusTime = 1; f.FocusDistance = 8; f.FocusPoint = point; f.Button = button; f.Style = new GUIStyle(); });
+		Engine.Frame();
+		spot.SendMessage("OnTriggerEnter", player.collider);
+		Engine.RunSeconds(0.4f);
+		Assert.Equal(215, Call("Accion").Rect.x);
+		Engine.SetTouches(new Touch(0, new Vector2(200, 10), TouchPhase.Began));
+		Engine.Frame();
+		Assert.False(player.HideGUI);
+		Engine.SetTouches(new Touch(0, new Vector2(240, 10), TouchPhase.Began));
+		Engine.Frame();
+		Assert.True(player.HideGUI);
+	}
+
+	[Fact]
 	public void FocusAtStartPansToItsPointAndBackThenIsGone()
 	{
 		Level();

@@ -53,9 +53,9 @@ public class Teleport : MonoBehaviour {
 		ClippoxGO = GameObject.Find("Clippox");
 		if(ClippoxGO){
 			Clippox = ClippoxGO.transform;
-			// Only subscribed when the hero exists at start; otherwise ClippoxAlive stays true.
-			CharacterMaster.OnClippoxDie += OnClippoxDie;
 		}
+		// Subscribed also when the hero appears after this start, as CustomUpdate then finds him.
+		CharacterMaster.OnClippoxDie += OnClippoxDie;
 		
 		StartCoroutine("CustomUpdate");
 		
@@ -86,6 +86,10 @@ public class Teleport : MonoBehaviour {
 	
 	public void OnClippoxDie(){
 		ClippoxAlive = false;
+	}
+	
+	void OnDestroy(){
+		CharacterMaster.OnClippoxDie -= OnClippoxDie;
 	}
 	
 	/// <summary>

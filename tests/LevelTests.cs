@@ -147,6 +147,9 @@ public class LevelTests : GameTest
 		Assert.True(player.renderer.enabled);
 		Assert.Equal(1, Engine.GuiCalls.Count(c => c.Text == "Accion"));
 		Assert.Empty(Engine.Exceptions);
+		player.RecibirGolpe(99);
+		Engine.Frame();
+		Assert.False(Shown("Accion"));
 	}
 
 	[Fact]

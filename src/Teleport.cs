@@ -69,8 +69,11 @@ public class Teleport : MonoBehaviour {
 	
 	void Update () {
 		// Hit rect uses ButtonIncrease - height as y because touch coordinates start at the
-		// bottom, while OnGUI draws from the top.
+		// bottom, while OnGUI draws from the top; 480 wide or less it is the half-size button.
 		Rect ActionButton = new Rect(Screen.width * 0.5f - Button.width * 0.5f - VariacioniPad,ButtonIncrease - Button.height,Button.width,Button.height);
+		if(Screen.width <= 480){
+			ActionButton = new Rect(Screen.width * 0.5f - Button.width * 0.25f - VariacioniPad,ButtonIncrease * 0.5f - Button.height,Button.width * 0.5f,Button.height);
+		}
 			
 		if (TriggerInside && CanTeleport && ClippoxAlive && !CharacterMaster.OnlyHideInterface){
 					

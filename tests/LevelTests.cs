@@ -34,7 +34,7 @@ public class LevelTests : GameTest
 	}
 	static void PressActionButton()
 	{
-		Engine.SetTouches(new Touch(0, new Vector2(240, 20), TouchPhase.Began));
+		Engine.SetTouches(new Touch(0, new Vector2(240, 10), TouchPhase.Began));
 		Engine.Frame();
 	}
 

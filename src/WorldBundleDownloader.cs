@@ -29,9 +29,11 @@ public class WorldBundleDownloader : MonoBehaviour {
 	 IEnumerator Start2 () {
         WWW www = WWW.LoadFromCacheOrDownload(url+BundleName + ".unity3d", 1);
         yield return www;
-        Bundle = www.assetBundle;
+        if (www.error == null)
+            Bundle = www.assetBundle;
+        www.Dispose();
 		Debug.Log(url+BundleName + ".unity3d");
-		if(OnBundleDownload != null){
+		if(Bundle != null && OnBundleDownload != null){
 			OnBundleDownload();
 		}
     }

@@ -34,6 +34,21 @@ public class DownloadTests : GameTest
 	}
 
 	[Fact]
+	public void WorldBundleDownloaderTellsNoOneOfABundleTheServerLacks()
+	{
+		using (var server = new BundleServer(Folder()))
+		{
+			server.UseAsProxy();
+			int told = 0;
+			WorldBundleDownloader.OnBundleDownload += () => told++;
+			Add<WorldBundleDownloader>("Downloader", setUp: d => d.BundleName = "B");
+			Engine.Frames(2);
+			Assert.Null(WorldBundleDownloader.Bundle);
+			Assert.Equal(0, told);
+		}
+	}
+
+	[Fact]
 	public void Download3DArtLoadsTheSecondLevelOnceItsBundleIsFetched()
 	{
 		using (var server = new BundleServer(Folder("3dModels.unity3d", "Modelo\n")))

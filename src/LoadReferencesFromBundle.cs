@@ -48,6 +48,9 @@ public class LoadReferencesFromBundle : MonoBehaviour {
                 bundle = www.assetBundle;
 
                 TextureBundles[i].Reference.mainTexture = (Texture)bundle.mainAsset;
+                // The material keeps the texture; the bundle is freed so it loads again next time.
+                bundle.Unload(false);
+                www.Dispose();
 
                 LastName = TextureBundles[i].Name;
                 LastMaterial = TextureBundles[i].Reference;

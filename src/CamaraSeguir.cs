@@ -74,9 +74,8 @@ public class CamaraSeguir : MonoBehaviour {
 		thisTransform = transform;
 		
 		GameObject ClippoxPosition = GameObject.Find("Clippox");
-		// This line runs before the null check, so a missing "Clippox" object throws here.
-		Clippox =  GameObject.Find("Clippox").GetComponent<CharacterMaster>();
 		if(ClippoxPosition !=null){
+			Clippox =  ClippoxPosition.GetComponent<CharacterMaster>();
 			target = ClippoxPosition.GetComponent("Transform") as Transform;
 			// Snap to the player at start so the first frames do not sweep across the level.
 			thisTransform.position = new Vector3 (target.position.x, target.position.y, thisTransform.position.z);

@@ -22,7 +22,9 @@ public class FocusAtStart : MonoBehaviour {
         //Por alguna razon hay que esperar unos milisegundos para encontrar la camara
        if(Time.time > StartTime + 0.2f ){
      
-            _camera = GameObject.Find("CamaraNivel").GetComponent<CamaraSeguir>();
+            GameObject camara = GameObject.Find("CamaraNivel");
+            if (camara)
+                _camera = camara.GetComponent<CamaraSeguir>();
             if (_camera)
             {
                 //Focus stuff

@@ -46,7 +46,8 @@ public class ShowSceneAndPlayVideo : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider hit) {
-	
+		if(Focused) return;
+		Focused = true;
 	    _camera.CenterAtPoint2(FocusTime, FocusPoint.position, FocusDistance);
 		StartCoroutine("PlayVideoAfterTime");
 	}

@@ -14,7 +14,8 @@ public class Download3DArt : MonoBehaviour
 	{
 		WWW www = WWW.LoadFromCacheOrDownload(this.url, 1);
 		yield return www;
-		Application.LoadLevel(1);
+		if (www.error == null)
+			Application.LoadLevel(1);
 		yield break;
 	}
 }

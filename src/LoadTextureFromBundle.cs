@@ -6,7 +6,7 @@ public class LoadTextureFromBundle : MonoBehaviour
 
 	public string TextureName;
 
-	private void Awake()
+	private void OnEnable()
 	{
 		WorldBundleDownloader.OnBundleDownload += new WorldBundleDownloader.BundleDownloadHandler(this.OnBundleDownload);
 	}

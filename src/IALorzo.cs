@@ -74,8 +74,10 @@ public class IALorzo : Enemy {
 		semiDownVectorLeft = semiDownVectorLeft.normalized;	
 		
 		GameObject player = GameObject.Find("Clippox");
-		ClippoxS = (CharacterMaster)player.GetComponent("CharacterMaster");
-		Clippox = (Transform)player.GetComponent("Transform");
+		if (player) {
+			ClippoxS = (CharacterMaster)player.GetComponent("CharacterMaster");
+			Clippox = (Transform)player.GetComponent("Transform");
+		}
 		
 		mask = (1 << LayerMask.NameToLayer("Enemigo") | 1 << LayerMask.NameToLayer("Props"));
 		mask = ~mask;

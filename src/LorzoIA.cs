@@ -102,10 +102,12 @@ public class LorzoIA : Enemy
 		semiDownVectorLeft = semiDownVectorLeft.normalized;
 		
 		GameObject clippox = GameObject.Find("Clippox");
-		// Start assumes an object named "Clippox" exists. Update retries the lookup while ClippoxS
-		// is unset.
-		ClippoxS = (CharacterMaster)clippox.GetComponent("CharacterMaster");
-		Clippox = (Transform)clippox.GetComponent("Transform");
+		// Without an object named "Clippox" yet, Update retries the lookup while ClippoxS is unset.
+		if (clippox)
+		{
+			ClippoxS = (CharacterMaster)clippox.GetComponent("CharacterMaster");
+			Clippox = (Transform)clippox.GetComponent("Transform");
+		}
 		
 		// Bit mask for the single "Suelo" layer. The landing raycasts use it so that they only hit
 		// ground.
@@ -183,8 +185,11 @@ public class LorzoIA : Enemy
 			else
 			{
 				GameObject clippox = GameObject.Find("Clippox");
-				ClippoxS = (CharacterMaster)clippox.GetComponent("CharacterMaster");
-				Clippox = (Transform)clippox.GetComponent("Transform");
+				if (clippox)
+				{
+					ClippoxS = (CharacterMaster)clippox.GetComponent("CharacterMaster");
+					Clippox = (Transform)clippox.GetComponent("Transform");
+				}
 			}
 		}
 	}

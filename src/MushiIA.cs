@@ -35,8 +35,11 @@ public class MushiIA : Enemy {
         Startb();
 
         GameObject ClippoxGO = GameObject.Find("Clippox");
-        ClippoxS = (CharacterMaster)ClippoxGO.GetComponent("CharacterMaster");
-        Clippox = (Transform)ClippoxGO.GetComponent("Transform");
+        if (ClippoxGO)
+        {
+            ClippoxS = (CharacterMaster)ClippoxGO.GetComponent("CharacterMaster");
+            Clippox = (Transform)ClippoxGO.GetComponent("Transform");
+        }
 
         AndandoDerecha = true;
         TiempoEntreGiro = 10.0f;

@@ -482,4 +482,22 @@ public class EnemyTests : GameTest
 		Assert.Null(GameObject.Find("Bicho"));
 		Assert.False(BackAfterReload("Bicho"));
 	}
+
+	// ---- Issue 21 ----
+
+	[Fact]
+	public void EnemiesStartedBeforeThePlayerGoForHimOnceHeIsThere()
+	{
+		IALorzo lorzo = null; LorzoIA lorzoia = null; MushiIA mushi = null;
+		Engine.RegisterLevel("Bosque", () => { lorzo = Lorzo(0); lorzoia = Lorzoia(25); mushi = Mushi(-40); });
+		Engine.LoadLevel("Bosque");
+		Engine.Frames(2);
+		player = Player(2.5f, 0);
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(4, player.Vida);
+		Assert.Equal(3, lorzo.Sprite.CurAnimIndex);
+		Assert.True(lorzoia.transform.position.x < 24);
+		Assert.True(mushi.transform.position.x > -39.5f);
+		Assert.Empty(Engine.Exceptions);
+	}
 }

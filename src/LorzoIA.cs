@@ -143,7 +143,7 @@ public class LorzoIA : Enemy
 		audio.Pause();
 		Sprite.PauseAnim();
 		iTween tempitween = gameObject.GetComponent(typeof(iTween)) as iTween;
-		if (tempitween != null) iTween.Stop();
+		if (tempitween != null) iTween.Pause(gameObject);
 		
 		ChangeState(Hielo, 4.0f);
 		Congelado = true;
@@ -155,7 +155,7 @@ public class LorzoIA : Enemy
 		ChangeState(Idle, 0.5f);
 		
 		iTween tempitween = gameObject.GetComponent(typeof(iTween)) as iTween;
-		if (tempitween != null) iTween.Resume();
+		if (tempitween != null) iTween.Resume(gameObject);
 		
 		// The ice particle object is removed only if one was assigned.
 		if (ParticulasHieloRerefencia != null) Destroy(ParticulasHieloRerefencia);
@@ -791,7 +791,7 @@ public class LorzoIA : Enemy
 		}
 		else
 		{
-			ContadorDefensas++;
+			if (AtaqueMortal == false) ContadorDefensas++;
 			if (ContadorDefensas > 3 && AtaqueMortal == false)
 			{
 				ContadorDefensas = 0;

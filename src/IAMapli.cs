@@ -98,12 +98,14 @@ public class IAMapli : Enemy
 
         LaunchAudioPlayed = false;
 
-        // Subscribed in Start and removed in OnDisable, so disabling and re-enabling the object
-        // leaves the handlers unsubscribed.
+        thisRenderer = renderer;
+    }
+
+    // Subscribed in OnEnable and removed in OnDisable, so re-enabling the object subscribes again.
+    void OnEnable()
+    {
         CharacterMaster.OnPauseMagic += OnPauseMagic;
         CharacterMaster.OnResumeMagic += OnResumeMagic;
-
-        thisRenderer = renderer;
     }
 
     void OnDisable()
@@ -835,8 +837,7 @@ public class IAMapli : Enemy
     // UN GOLPECITO
     public void GolpeMagico()
     {
-        // Range with integer bounds leaves out the top one, so RN is 1 to 4; 3 and 4 both play
-        // HitAudio3.
+        // Range with integer bounds leaves out the top one, so RN is 1 to 4, one per hit clip.
         int RN = Random.Range(1, 5);
         if (RN == 1)
         {
@@ -852,7 +853,7 @@ public class IAMapli : Enemy
         }
         else if (RN == 4)
         {
-            UPSound.PlayOneShot(HitAudio3, VolumenEfectos);
+            UPSound.PlayOneShot(HitAudio4, VolumenEfectos);
         }
 
         if (stateAction != Die)
@@ -904,7 +905,7 @@ public class IAMapli : Enemy
             }
             else if (RN == 4)
             {
-                UPSound.PlayOneShot(HitAudio3, VolumenEfectos);
+                UPSound.PlayOneShot(HitAudio4, VolumenEfectos);
             }
 
             if (stateAction != Die)

@@ -50,9 +50,9 @@ public class TrompetopeloAI : Enemy
     {
         if (!PauseManager.Pause)
         {
-            // States only advance while the renderer is visible on some camera. Fall is the
-            // exception, so a drop that leaves view still ends in Die.
-            if (thisRenderer.isVisible || stateAction == Fall)
+            // States only advance while the renderer is visible on some camera. Fall and Die are
+            // the exceptions, so a drop that leaves view still ends in Die and removal.
+            if (thisRenderer.isVisible || stateAction == Fall || stateAction == Die)
             {
                 StateName = stateAction.Method.Name;
                 stateAction();

@@ -93,10 +93,13 @@ public class AITapla : Enemy {
 			
 			if (ClippoxS)
 				stateAction ();
-		} else {
-			GameObject toObj = GameObject.Find ("Clippox");
-			ClippoxS = (CharacterMaster)toObj.GetComponent ("CharacterMaster");
-			Clippox = (Transform)toObj.GetComponent ("Transform");
+			else {
+				GameObject toObj = GameObject.Find ("Clippox");
+				if (toObj != null) {
+					ClippoxS = (CharacterMaster)toObj.GetComponent ("CharacterMaster");
+					Clippox = (Transform)toObj.GetComponent ("Transform");
+				}
+			}
 		}
 	}
 

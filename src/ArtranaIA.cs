@@ -129,8 +129,11 @@ public class ArtranaIA : ArtranaParent
 			else
 			{
 				GameObject ObjetoC = GameObject.Find("Clippox");
-				ClippoxS = (CharacterMaster) ObjetoC.GetComponent("CharacterMaster");
-				Clippox = (Transform) ObjetoC.GetComponent("Transform");
+				if(ObjetoC != null)
+				{
+					ClippoxS = (CharacterMaster) ObjetoC.GetComponent("CharacterMaster");
+					Clippox = (Transform) ObjetoC.GetComponent("Transform");
+				}
 			}
 		}
 	}

@@ -135,8 +135,11 @@ public class ArtranacaIA : Enemy
 			else
 			{
 				GameObject Target = GameObject.Find("Clippox");
-				ClippoxS = (CharacterMaster)Target.GetComponent("CharacterMaster");
-				Clippox = (Transform)Target.GetComponent("Transform");
+				if(Target != null)
+				{
+					ClippoxS = (CharacterMaster)Target.GetComponent("CharacterMaster");
+					Clippox = (Transform)Target.GetComponent("Transform");
+				}
 			}
 		}
 	}

@@ -87,8 +87,11 @@ public class TaplaAI : Enemy
             else
             {
                 var GO = GameObject.Find("Clippox");
-                ClippoxS = (CharacterMaster) GO.GetComponent("CharacterMaster");
-                Clippox = (Transform) GO.GetComponent("Transform");
+                if (GO != null)
+                {
+                    ClippoxS = (CharacterMaster) GO.GetComponent("CharacterMaster");
+                    Clippox = (Transform) GO.GetComponent("Transform");
+                }
             }
         }
     }

@@ -104,6 +104,7 @@ public class BossTests : GameTest
 		Assert.True(player.rigidbody.velocity.x < 0);
 		// A new player (e.g. after a reload) is looked up again and hit in turn.
 		UnityEngine.Object.DestroyImmediate(player.gameObject);
+		Engine.Frame();
 		var again = Player(-3, 0);
 		Engine.Frame();
 		Touch(artrana, again);
@@ -220,6 +221,7 @@ public class BossTests : GameTest
 		Assert.Equal(4, player.Vida);
 		Assert.Equal(-9, player.rigidbody.velocity.x);
 		UnityEngine.Object.DestroyImmediate(player.gameObject);
+		Engine.Frame();
 		var again = Player(-2, 0);
 		Engine.Frame();
 		Touch(boss, again);

@@ -152,6 +152,7 @@ public class GaspaAI : Enemy {
 				clon.transform.name = "NOSAVE";
 				
 			}
+			ManaRobado = 0;
 			// A boss minion is not destroyed. Reset parks it far away, its lives are refilled and
 			// the boss is told through GaspaMuerta, so it can appear again. SetBoss must have been
 			// called first.
@@ -414,7 +415,7 @@ public class GaspaAI : Enemy {
 					
 				if(Physics.Raycast(thisTransform.position, Vector3.right, out hit, 3.0f, Layer)){
 					if(hit.transform.tag == "Clippox"){
-						int nodoz=Random.Range(0, 2);
+						int nodoz=Random.Range(0, 3);
 						if(nodoz == 2){
 							int distanciax = -23;
 							if(thisTransform.position.x < Clippox.position.x){

@@ -331,6 +331,25 @@ public class BossTests : GameTest
 		AssertDeathSaved(player, "Gaspa");
 	}
 
+	[Fact]
+	public void GaspaOfTheBossGivesBackTheManaItStoleOnce()
+	{
+		UnityEngine.Random.seed = 3;
+		var player = Player(0, 0);
+		var gaspa = Gaspa("Gaspa", 7, 0, g => g.EsGaspaJefa = true);
+		gaspa.SetBoss(Obj("Jefa"));
+		Engine.Frame();
+		Assert.True(Until(() => player.Mana < 5, 10));
+		int stolen = 5 - player.Mana;
+		gaspa.Rayo();
+		Engine.RunSeconds(3.1f);
+		Assert.Equal(stolen, Count("NOSAVE"));
+		gaspa.Appear();
+		gaspa.Rayo();
+		Engine.RunSeconds(3.1f);
+		Assert.Equal(stolen, Count("NOSAVE"));
+	}
+
 	// ---- GaspaJefe ----
 
 	/// <summary>The Gaspa boss at x 20 inside "GaspaJefeNido", with its centre, its two helper Gaspas parked out of sight and the planks it breaks.</summary>

@@ -546,9 +546,9 @@ public class GaspaJefe : Enemy
 			}
 			
 			// Checked after the phase change so that death replaces any pending state. Vidas is
-			// only lowered later in EstadoLanzazoReculandoPostAtaques, so this sees the value from
-			// before this hit.
-			if(Vidas<=0)
+			// only lowered later in EstadoLanzazoReculandoPostAtaques, so this hit counts here: it
+			// kills a boss on its last life.
+			if(Vidas<=1)
 			{
 				ChangeState(Die,1);	
 			}
@@ -1080,9 +1080,9 @@ public class GaspaJefe : Enemy
 		}
 		if(TimeScale > 1)
 		{
-			// One ray is spawned on entry to each Rayos state. A volley therefore fires
-			// NumeroDeRayos+1 rays before the counter is reset.
-			if(NumeroDeRayosTemp<=0)
+			// One ray is spawned on entry to each Rayos state, this one included, so a volley
+			// fires NumeroDeRayos rays before the counter is reset.
+			if(NumeroDeRayosTemp<=1)
 			{
 				ChangeState(Idle, 2);
 				// The reset happens after ChangeState, so the next volley starts full.

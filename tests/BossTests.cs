@@ -451,6 +451,25 @@ public class BossTests : GameTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void GaspaJefeOnItsLastLifeDiesFromTheNextSpear()
+	{
+		UnityEngine.Random.seed = 3;
+		Player(0, 0);
+		CentroGaspa centro;
+		var jefe = Jefe(out centro);
+		jefe.VidasFase1 = 5; jefe.VidasFase2 = 0;
+		Engine.Frame();
+		jefe.EntrarTrigger();
+		Engine.Frame();
+		centro.Rayo();
+		Assert.True(Until(() => State(jefe) != "RayStunned", 2.5f));
+		Assert.Equal(1, jefe.Vidas);
+		jefe.Lanzazo();
+		Engine.Frame();
+		Assert.Equal("Die", State(jefe));
+	}
+
 	// ---- TrompetopeloAI ----
 
 	/// <summary>The flyer inside "TrompNido" at (0, 5), with two waypoints, its firing spot, its zone and the ground below.</summary>

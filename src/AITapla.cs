@@ -111,10 +111,12 @@ public class AITapla : Enemy {
 			UPSound.PlayOneShot(Cascavel, VolumenEfectos, thisTransform.position, AudioRolloffMode.Linear, 30.0f, 40.0f);
 		}
 		
-		if (DireccionDerecha)
-			ChangeState (new StateFunc (ComprobarDerecha), 1.0f);
-		else
-			ChangeState (new StateFunc (ComprobarIzquierda), 1.0f);
+		if (TimeScale > 1.0f) {
+			if (DireccionDerecha)
+				ChangeState (new StateFunc (ComprobarDerecha), 1.0f);
+			else
+				ChangeState (new StateFunc (ComprobarIzquierda), 1.0f);
+		}
 	}
 	
 	

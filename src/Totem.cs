@@ -68,8 +68,11 @@ public class Totem : MonoBehaviour  {
 	void Update ()
     {
             // Touch y counts up from the bottom while GUI y counts down from the top. This rect
-            // therefore covers the box OnGUI draws at Screen.height - ButtonIncrease.
+            // therefore covers the box OnGUI draws at Screen.height - ButtonIncrease; 480 wide or
+            // less it is the half-size box.
             Rect ButtonRect = new Rect(Screen.width * 0.5f - Button.width * 0.5f - VariacioniPad, ButtonIncrease - Button.height, Button.width, Button.height);
+            if (Screen.width <= 480)
+                ButtonRect = new Rect(Screen.width * 0.5f - Button.width * 0.25f - VariacioniPad, ButtonIncrease * 0.5f - Button.height, Button.width * 0.5f, Button.height);
         if (Actived && ClippoxInside)
         {
             for (int i = 0; i < Input.touchCount; i++)

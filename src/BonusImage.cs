@@ -31,7 +31,7 @@ public class BonusImage : MonoBehaviour
 	   private Vector2 DragVector;
        private bool DrawSmall = true;
        
-       private float yAxisFullImagePosition = 0;
+       private float FullImageAlpha = 0;
        private float yAxisSmallImagePosition = 0;
        public bool Unlocked;
 		
@@ -111,7 +111,7 @@ public class BonusImage : MonoBehaviour
                    GUI.depth  = -1;
 				// The alpha follows the iTween value, 0 to 1 when opening and 1 to 0 when closing,
 				// so the buttons fade along with the picture.
-				GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b, yAxisFullImagePosition);
+				GUI.color = new Color(GUI.color.r,GUI.color.g,GUI.color.b, FullImageAlpha);
                    
                    // The three branches differ only in button offset and size: 40px above 1800
                    // wide, 20px above 480, and 10px at half size otherwise. Keep the three reset
@@ -361,11 +361,11 @@ public class BonusImage : MonoBehaviour
            BackgroundSprite.transform.position = new Vector3(StartPosition.x,0,0);
        }
        /// <summary>
-       /// iTween's onupdate target. It stores the current fade alpha, despite the variable's name.
+       /// iTween's onupdate target. It stores the current fade alpha.
        /// </summary>
        void OnPositionUpdate (float UpdateValue)
        {
-           yAxisFullImagePosition = UpdateValue;
+           FullImageAlpha = UpdateValue;
        }
 	
 	

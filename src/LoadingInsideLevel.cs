@@ -172,9 +172,9 @@ public class LoadingInsideLevel : BaseAIRealTime {
 			PauseManager.ResumeGame();
 			// Saves the panel as ended so it is recorded as done.
 			GameSaveSystem.SaveObjectState(this.gameObject.name,SaveObject.States.ended);
-			GameObject destroyClippox = GameObject.Find("Clippox");
-			if(destroyClippox != null) {
-				destroyClippox.SendMessage("ShowG");
+			GameObject clippox = GameObject.Find("Clippox");
+			if(clippox != null) {
+				clippox.SendMessage("ShowG");
 			}
 			Destroy(gameObject);
 		}
@@ -186,9 +186,9 @@ public class LoadingInsideLevel : BaseAIRealTime {
 	/// </summary>
 	void OnDestroy()
 	{
-		GameObject destroyClippox = GameObject.Find("Clippox");
-		if(destroyClippox != null) {
-			destroyClippox.SendMessage("ShowG");
+		GameObject clippox = GameObject.Find("Clippox");
+		if(clippox != null) {
+			clippox.SendMessage("ShowG");
 		}
 	}
 	

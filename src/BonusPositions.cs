@@ -16,10 +16,6 @@ public class BonusPositions : MonoBehaviour
 	
 	private bool ShowTitle = true;
 	
-	public BonusPositions()
-	{
-	}
-	
 	void Awake()
 	{
 	}

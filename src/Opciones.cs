@@ -26,10 +26,6 @@ public class Opciones : MonoBehaviour
 	public GameObject[] BonusDisabled;
 	
 	
-	public Opciones()
-	{
-	}
-
     void OnEnable()
     {
 		if (FondoNGUI != null)

@@ -5,10 +5,10 @@ public class DestruirSonido : MonoBehaviour
 {
 	private void Start()
 	{
-		GameObject gameObject = GameObject.Find("Sonido");
-		if (gameObject)
+		GameObject sonido = GameObject.Find("Sonido");
+		if (sonido)
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			UnityEngine.Object.Destroy(sonido);
 		}
 	}
 

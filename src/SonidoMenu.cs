@@ -5,10 +5,10 @@ public class SonidoMenu : MonoBehaviour
 {
 	private void Start()
 	{
-		GameObject gameObject = GameObject.Find("BSOPlayer");
-		if (gameObject)
+		GameObject bsoPlayer = GameObject.Find("BSOPlayer");
+		if (bsoPlayer)
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			UnityEngine.Object.Destroy(bsoPlayer);
 		}
 		SoundManager.KillAll();
 		if (PlayerPrefs.GetInt(GameSaveSystem.GetCurrentUser() + "SoundOn") == 1)

@@ -25,8 +25,7 @@ public static class SoundManager
 		{
 			GameObject gameObject = new GameObject();
 			gameObject.AddComponent<AudioSource>();
-			AudioClip audioClip = Resources.Load("Audio/" + Name) as AudioClip;
-			gameObject.audio.clip = audioClip;
+			gameObject.audio.clip = Resources.Load("Audio/" + Name) as AudioClip;
 			gameObject.audio.loop = true;
 			gameObject.audio.Play();
 			gameObject.transform.parent = SoundManager.ParentReference.transform;

@@ -18,7 +18,7 @@ public class PointCollector : MonoBehaviour
     public GameObject Simbolo;
     public AudioClip Audio;
     private bool Actived;
-    private int Level;
+    private int LevelOffset;
 
     void Start()
     {
@@ -27,22 +27,22 @@ public class PointCollector : MonoBehaviour
         // or -3. Scene index 7 with 'b' reads "<user><name>5Active".
         if (Application.loadedLevelName.Length > 4 && Application.loadedLevelName[4] == 'b')
         {
-            Level = -2;
+            LevelOffset = -2;
         }
 
         else if (Application.loadedLevelName.Length > 4 && Application.loadedLevelName[4] == 'c')
         {
-            Level = -3;
+            LevelOffset = -3;
         }
         else
         {
-            Level = 0;
+            LevelOffset = 0;
         }
 
 
         // Key is user + object name + level number + "Active". A value of 1 marks the token
         // collected.
-        if (PlayerPrefs.GetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + Level) + "Active") == 1)
+        if (PlayerPrefs.GetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + LevelOffset) + "Active") == 1)
         {
             Sprite.PlayAnim(0);
             Actived = true;
@@ -81,8 +81,8 @@ public class PointCollector : MonoBehaviour
             {
                 Actived = true;
                 PSystem.CollectPoints(1);
-                PlayerPrefs.SetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + Level) + "Active", 1);
-                GameSaveSystem.AddSavedKey(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + Level) + "Active");
+                PlayerPrefs.SetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + LevelOffset) + "Active", 1);
+                GameSaveSystem.AddSavedKey(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + LevelOffset) + "Active");
                 Sprite.PlayAnim(0);
                 Instantiate(Humo, new Vector3(transform.position.x, transform.position.y, transform.position.z - 1), Quaternion.identity);
                 Instantiate(Simbolo, new Vector3(transform.position.x - 0.1f, transform.position.y + 2.5f, transform.position.z - 5.0f), Quaternion.identity);
@@ -141,10 +141,10 @@ public class PointSystem : MonoBehaviour
             if (Points >= reward.Price && !reward.IsUnlocked())
             {
                 reward.Unlock();
-                GameObject U = Instantiate(BonusUnlocker) as GameObject;
-                if (U != null)
+                GameObject popup = Instantiate(BonusUnlocker) as GameObject;
+                if (popup != null)
                 {
-                    U.SendMessage("SetText", reward.Text);
+                    popup.SendMessage("SetText", reward.Text);
                 }
                
             }

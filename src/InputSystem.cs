@@ -263,17 +263,13 @@ public class InputSystem : MonoBehaviour
                     else
                     {
                         TouchinfoParent touch = InfoTouches[index];
-                        TouchinfoParent touche = InfoTouches[index];
 						
                         // A tap needs both movement under 10 pixels and duration under 0.4
                         // seconds; the duration comes from the Time.time stamps taken when each
                         // Touchinfo was built.
-                        if (Mathf.Abs(Distance(touch.First,touche.Last)) < 10.0f)
+                        if (Mathf.Abs(Distance(touch.First,touch.Last)) < 10.0f)
                         {
-                            TouchinfoParent tou = InfoTouches[index];
-                            TouchinfoParent tuch = InfoTouches[index];
-							
-                            if (TimeDistance(tou.First, tuch.Last) < 0.4f)
+                            if (TimeDistance(touch.First, touch.Last) < 0.4f)
                             {
    								for(int p = 0; p < RectButtonsTap.Length; p++)
                          	    {

@@ -24,8 +24,7 @@ public class Bola : MonoBehaviour
 	{
 		if(hit.gameObject.tag == "Clippox")
 		{
-			GameObject ClippoxO = hit.gameObject; 
-			ClippoxO.SendMessage("RecibirGolpe", 1);
+			hit.gameObject.SendMessage("RecibirGolpe", 1);
 		}	
 		// Any collision destroys the ball; only an object tagged Clippox takes 1 damage.
 		Destroy(this.gameObject); 

@@ -17,8 +17,7 @@ public class BolaGaspa : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter(Collision hit){
 		if(hit.gameObject.tag == "Clippox"){
-			GameObject laditoClippox = hit.gameObject;
-			laditoClippox.SendMessage("RecibirGolpe", 1);
+			hit.gameObject.SendMessage("RecibirGolpe", 1);
 		}
 		
 		if(hit.gameObject.tag != "GaspaJefe"){

@@ -22,7 +22,7 @@ public class FireParticlesOnClippox : BaseAI {
     /// </summary>
     void WaitForDestroy()
     {
-        if ((TimeScale > 1))
+        if (TimeScale > 1)
         {
             Emisor1.emit = false;
             Emisor2.emit = false;

@@ -60,7 +60,7 @@ public class GotaAgua : BaseAI
 		if(initialising){
 			Sprite.PlayAnim(2);
 			
-			UPSound.PlayOneShot(Gota, 0.6f,  base.transform.position, AudioRolloffMode.Linear, 20, 70);
+			UPSound.PlayOneShot(Gota, 0.6f,  transform.position, AudioRolloffMode.Linear, 20, 70);
 		}
 		
 		if(TimeScale > 1) ChangeState(Repetir, Frecuencia);

@@ -17,24 +17,24 @@ public class RayoGaspa : BaseAI
     private void Start () 
 	{
 		GameObject Target = GameObject.Find("Clippox");
-		// LOS is the horizontal offset; direccion gives a 1 in 5 chance of flipping it to the
+		// The horizontal offset from the player; direccion gives a 1 in 5 chance of flipping it to the
 		// other side.
-		int LOS = Random.Range(0,10);
+		int desplazamiento = Random.Range(0,10);
 		int direccion = Random.Range(0,5);
 		if(Target!=null)
 		{
 			// A non-zero Y rotation means the player faces the other way, so the offset flips with
 			// it; the flip by direccion can reverse it again.
 			if(Target.transform.eulerAngles.y != 0)
-				LOS*=-1;
+				desplazamiento*=-1;
 		}
 		if(direccion==0)
-			LOS*=-1;
+			desplazamiento*=-1;
 		
 		// With no player the bolt stays where it was spawned.
 		if(Target!=null)
 		{
-			transform.position = new Vector3(Target.transform.position.x + LOS,transform.position.y,0);
+			transform.position = new Vector3(Target.transform.position.x + desplazamiento,transform.position.y,0);
 		
 			RaycastHit h;
 			// Casts down from the player's height at the new x, up to 20 units, to land the bolt on

@@ -17,30 +17,29 @@ public class Download : MonoBehaviour
 
 	private void Start()
 	{
-		base.StartCoroutine("Start2");
+		StartCoroutine("Start2");
 	}
 
 	private IEnumerator Start2()
 	{
-		for (int i = 0; i < this.BundleNames.Length; i++)
+		for (int i = 0; i < BundleNames.Length; i++)
 		{
-			WWW www = WWW.LoadFromCacheOrDownload(this.url + this.BundleNames[i] + ".unity3d", 1);
+			WWW www = WWW.LoadFromCacheOrDownload(url + BundleNames[i] + ".unity3d", 1);
 			yield return www;
-			if (www.error == null && Caching.IsVersionCached(this.url + this.BundleNames[i] + ".unity3d", 1))
+			if (www.error == null && Caching.IsVersionCached(url + BundleNames[i] + ".unity3d", 1))
 			{
-				this.Loading[i].spriteName = "gema";
-				this.Bundle = www.assetBundle;
-				this.Bundle.Unload(true);
+				Loading[i].spriteName = "gema";
+				Bundle = www.assetBundle;
+				Bundle.Unload(true);
 			}
 			else
 			{
-				this.Label.text = this.ErrorText;
+				Label.text = ErrorText;
 				yield return new WaitForSeconds(5f);
 				Application.LoadLevel("Splash");
 			}
 		}
 		yield return new WaitForSeconds(1f);
 		Application.LoadLevel("UsaCascos");
-		yield break;
 	}
 }

@@ -7,15 +7,14 @@ public class Download3DArt : MonoBehaviour
 
 	private void Start()
 	{
-		base.StartCoroutine("Start2");
+		StartCoroutine("Start2");
 	}
 
 	private IEnumerator Start2()
 	{
-		WWW www = WWW.LoadFromCacheOrDownload(this.url, 1);
+		WWW www = WWW.LoadFromCacheOrDownload(url, 1);
 		yield return www;
 		if (www.error == null)
 			Application.LoadLevel(1);
-		yield break;
 	}
 }

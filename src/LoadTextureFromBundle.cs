@@ -8,19 +8,19 @@ public class LoadTextureFromBundle : MonoBehaviour
 
 	private void OnEnable()
 	{
-		WorldBundleDownloader.OnBundleDownload += new WorldBundleDownloader.BundleDownloadHandler(this.OnBundleDownload);
+		WorldBundleDownloader.OnBundleDownload += OnBundleDownload;
 	}
 
 	private void OnBundleDownload()
 	{
 		if (WorldBundleDownloader.Bundle != null)
 		{
-			this.material.mainTexture = (Texture2D)WorldBundleDownloader.Bundle.Load(this.TextureName);
+			material.mainTexture = (Texture2D)WorldBundleDownloader.Bundle.Load(TextureName);
 		}
 	}
 
 	private void OnDisable()
 	{
-		WorldBundleDownloader.OnBundleDownload -= new WorldBundleDownloader.BundleDownloadHandler(this.OnBundleDownload);
+		WorldBundleDownloader.OnBundleDownload -= OnBundleDownload;
 	}
 }

@@ -585,7 +585,7 @@ public class GaspaJefe : Enemy
 				}
 				else
 				{
-					float timeoTEPTINR = UnityEngine.Random.Range(1,3);
+					float timeToWait = UnityEngine.Random.Range(1,3);
 				
 					if(Clippox.position.y<transform.position.y + 6 && Fase==1)
 					{
@@ -593,7 +593,7 @@ public class GaspaJefe : Enemy
 					}
 					else
 					{
-						ChangeState(RecularRapido, timeoTEPTINR);
+						ChangeState(RecularRapido, timeToWait);
 					}
 				}
 			}
@@ -657,7 +657,7 @@ public class GaspaJefe : Enemy
 		
 		if(TimeScale > 1 )
 		{	
-			float timeoTEPTINR = UnityEngine.Random.Range(1,3);
+			float timeToWait = UnityEngine.Random.Range(1,3);
 			
 			int ir = UnityEngine.Random.Range(0,3);
 			if(Fase==2 && ir==2)
@@ -670,7 +670,7 @@ public class GaspaJefe : Enemy
 			}
 			else
 			{
-				ChangeState( RecularRapido, timeoTEPTINR);
+				ChangeState( RecularRapido, timeToWait);
 			}
 
 		}

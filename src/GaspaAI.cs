@@ -136,10 +136,10 @@ public class GaspaAI : Enemy {
 			thisTransform.position = new Vector3(thisTransform.position.x, thisTransform.position.y, thisTransform.position.z - 5.0f);
 			Sprite.PlayAnim(7);
 			if(Congelado){
-				UPSound.PlayOneShot(MuerteHielo, 1f);
+				UPSound.PlayOneShot(MuerteHielo, VolumenEfectos);
 			}
 			else{
-				UPSound.PlayOneShot(Muerte, 1f);
+				UPSound.PlayOneShot(Muerte, VolumenEfectos);
 				
 			}
 		}
@@ -248,7 +248,7 @@ public class GaspaAI : Enemy {
 						
 						//Reproducir animacion de ataque
 						Sprite.PlayAnim(2);
-						UPSound.PlayOneShot(AtaqueA, 1f);
+						UPSound.PlayOneShot(AtaqueA, VolumenEfectos);
 						ClippoxS.RecibirGolpe(1);
 						
 						int manarecorbado=Random.Range(0, 3);
@@ -324,7 +324,7 @@ public class GaspaAI : Enemy {
 						
 						//Reproducir animacion de ataque
 						Sprite.PlayAnim(2);
-						UPSound.PlayOneShot(AtaqueA, 1f);
+						UPSound.PlayOneShot(AtaqueA, VolumenEfectos);
 						
 						ClippoxS.RecibirGolpe(1);
 						int manarecorbado=Random.Range(0, 3);
@@ -404,7 +404,7 @@ public class GaspaAI : Enemy {
 	/// </summary>
 	public void AtaqueSecundario() {
 		if (initialising){
-			UPSound.PlayOneShot(Ataque, 1f);
+			UPSound.PlayOneShot(Ataque, VolumenEfectos);
 		
 		}
 		if (TimeScale > 1){
@@ -634,18 +634,18 @@ public class GaspaAI : Enemy {
 			// to 4.
 			int dano=Random.Range(1, 5);
 			if(dano == 1){
-				UPSound.PlayOneShot(Danio1, 1f);
+				UPSound.PlayOneShot(Danio1, VolumenEfectos);
 				
 			}
 			if(dano == 2){
-				UPSound.PlayOneShot(Danio2, 1f);
+				UPSound.PlayOneShot(Danio2, VolumenEfectos);
 			}
 			if(dano == 3){
-				UPSound.PlayOneShot(Danio3, 1f);
+				UPSound.PlayOneShot(Danio3, VolumenEfectos);
 				
 			}
 			if(dano == 4){
-				UPSound.PlayOneShot(Danio4, 1f);
+				UPSound.PlayOneShot(Danio4, VolumenEfectos);
 				
 			}
 			ChangeState(EstadoLanzazo, 0.5f);
@@ -681,7 +681,7 @@ public class GaspaAI : Enemy {
 
   public void EstadoDefensa () { // Defense State
 		if (initialising){
-			UPSound.PlayOneShot(AudioDefensa, 1f);
+			UPSound.PlayOneShot(AudioDefensa, VolumenEfectos);
 			Sprite.PlayAnim(6);
 			
 		}
@@ -806,7 +806,7 @@ public class GaspaAI : Enemy {
 						
 						//Reproducir animacion de ataque
 						Sprite.PlayAnim(2);
-						UPSound.PlayOneShot(AtaqueA, 1f);
+						UPSound.PlayOneShot(AtaqueA, VolumenEfectos);
 						ClippoxS.RecibirGolpe(1);
 						int manarecorbado=Random.Range(0, 3);
 							if(manarecorbado == 0)
@@ -830,7 +830,7 @@ public class GaspaAI : Enemy {
 						
 						//Reproducir animacion de ataque
 						Sprite.PlayAnim(2);
-						UPSound.PlayOneShot(AtaqueA, 1f);
+						UPSound.PlayOneShot(AtaqueA, VolumenEfectos);
 						
 						ClippoxS.RecibirGolpe(1);
 						int manarecorbado=Random.Range(0, 3);
@@ -867,7 +867,7 @@ public class GaspaAI : Enemy {
 						
 						//Reproducir animacion de ataque
 						Sprite.PlayAnim(2);
-						UPSound.PlayOneShot(AtaqueA, 1f);
+						UPSound.PlayOneShot(AtaqueA, VolumenEfectos);
 						ClippoxS.RecibirGolpe(1);
 						int manarecorbado=Random.Range(0, 3);
 							if(manarecorbado == 0)
@@ -891,7 +891,7 @@ public class GaspaAI : Enemy {
 						
 						//Reproducir animacion de ataque
 						Sprite.PlayAnim(2);
-						UPSound.PlayOneShot(AtaqueA, 1f);
+						UPSound.PlayOneShot(AtaqueA, VolumenEfectos);
 						ClippoxS.RecibirGolpe(1);
 							int manarecorbado=Random.Range(0, 3);
 							if(manarecorbado == 0)

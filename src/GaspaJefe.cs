@@ -153,7 +153,7 @@ public class GaspaJefe : Enemy
 		if(initialising)
 		{
 			Sprite.PlayAnim(11);
-			UPSound.PlayOneShot(Llamada,1);
+			UPSound.PlayOneShot(Llamada,Volumen);
 			
 			iTween.ShakePosition(Camera.mainCamera.gameObject,new Vector3(0.5f,0.5f,0),2);
 			
@@ -967,7 +967,7 @@ public class GaspaJefe : Enemy
 		{
 			Sprite.PlayAnim(7);
 			
-			UPSound.PlayOneShot(Lanzar,1);			
+			UPSound.PlayOneShot(Lanzar,Volumen);			
 		}
 		if(TimeScale > 1)
 		{
@@ -995,7 +995,7 @@ public class GaspaJefe : Enemy
 		{
 			Sprite.PlayAnim(4);
 			
-			UPSound.PlayOneShot(AtaqueSuelo,1);			
+			UPSound.PlayOneShot(AtaqueSuelo,Volumen);			
 		}
 		if(TimeScale > 1)
 		{

@@ -324,8 +324,7 @@ public class ArtranacaIA : Enemy
 				SubidaMostrada = true;
 			}
 
-			// VolumenRugido, 0.8, serves here as the wait in seconds before the roar.
-			ChangeState(RugidoPrePre, VolumenRugido);
+			ChangeState(RugidoPrePre, 0.8f);
 		}
 	}
 

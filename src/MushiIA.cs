@@ -122,11 +122,11 @@ public class MushiIA : Enemy {
             }
             else
             {
-                GameObject Clippoxx = GameObject.Find("Clippox");
-                if (Clippoxx)
+                GameObject ClippoxGO = GameObject.Find("Clippox");
+                if (ClippoxGO)
                 {
-                    ClippoxS = (CharacterMaster)Clippoxx.GetComponent("CharacterMaster");
-                    Clippox = (Transform)Clippoxx.GetComponent("Transform");
+                    ClippoxS = (CharacterMaster)ClippoxGO.GetComponent("CharacterMaster");
+                    Clippox = (Transform)ClippoxGO.GetComponent("Transform");
                 }
             }
         }

@@ -54,7 +54,6 @@ public class MushiIA : Enemy {
 
         thisRenderer = renderer;
 
-        // Set after ChangeState so the four hit budget holds whatever Startb sets.
         Vidas = 4; //Pongo su vida a 4 para que aguante 4 impactos de lanza
 	}
 

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Enemy that crawls along surfaces by raycasting, charges the player with a rolling headbutt under
 /// physics, then settles back onto a surface. Behaviour is a state machine: Update runs stateAction
-/// each frame unless paused, and ChangeState takes a state method and a number that the states
-/// compare against TimeScale.
+/// each frame unless paused, and ChangeState takes a state method and its time, by which TimeScale
+/// divides the time spent in the state.
 /// </summary>
 public class IAMapli : Enemy
 {
@@ -316,8 +316,8 @@ public class IAMapli : Enemy
         }
         else
         {
-            // Lost the surface: looks 2 units back and 4 units up, and failing that from below, to
-            // grab the edge it just walked off.
+            // Lost the surface: looks down from 2 units left and 4 up, and failing that up from 2
+            // units right and 4 below, to grab the edge it just walked off.
             Vector3 newPos2 = new Vector3(thisTransform.position.x - 2, thisTransform.position.y + 4, thisTransform.position.z);
             Vector3 newPos3 = new Vector3(thisTransform.position.x + 2, thisTransform.position.y - 4, thisTransform.position.z);
             if (Physics.Raycast(newPos2, Vector3.up * -1, out hitinfo, 3, mask))
@@ -753,7 +753,7 @@ public class IAMapli : Enemy
         {
             int thistype = 0;
             // Hit from above (more than 2 units higher): code 23, and the enemy bounces up and
-            // away from the player; otherwise 21 or 22 by the side the enemy is on.
+            // toward the player's side; otherwise 21 or 22 by the side the enemy is on.
             if (thisTransform.position.y > Col.transform.position.y + 2)
             {
                 thistype = 23;

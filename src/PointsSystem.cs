@@ -109,7 +109,7 @@ public class PointSystem : MonoBehaviour
 
     void Start()
     {
-        //Idioma 0 --> Español
+        //Idioma 0 --> Inglés
         Idioma = PlayerPrefs.GetInt(GameSaveSystem.GetCurrentUser() + "Language");
 
         //Rewards are acumulatives

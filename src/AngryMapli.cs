@@ -27,7 +27,6 @@ public class AngryMapli : MonoBehaviour
 
 	private Vector3 PosicionReposo;
 	private bool Arrastrando;
-	private bool Disparado;
 
 	void Start ()
 	{
@@ -41,7 +40,6 @@ public class AngryMapli : MonoBehaviour
 	public void Reset()
 	{
 		Arrastrando = false;
-		Disparado = false;
 		MapliFollow.Fired = false;
 		if (MapliT != null)
 		{
@@ -56,7 +54,7 @@ public class AngryMapli : MonoBehaviour
 
 	void Update ()
 	{
-		if (Disparado || Mapli == null || MapliT == null || Camera.main == null)
+		if (MapliFollow.Fired || Mapli == null || MapliT == null || Camera.main == null)
 		{
 			return;
 		}
@@ -89,7 +87,6 @@ public class AngryMapli : MonoBehaviour
 				MapliT.position = PosicionReposo + estiramiento;
 				Mapli.isKinematic = false;
 				Mapli.AddForce(-estiramiento * Fuerza);
-				Disparado = true;
 				MapliFollow.Fired = true;
 			}
 		}

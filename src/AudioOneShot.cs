@@ -7,8 +7,6 @@ using UnityEngine;
 public class AudioOneShot : MonoBehaviour
 {
 	AudioSource source;
-	bool started;
-	bool looping;
 
 	/// <summary>
 	/// Plays the clip once on this object's AudioSource (added if missing). The object is removed
@@ -23,14 +21,13 @@ public class AudioOneShot : MonoBehaviour
 		}
 		source.playOnAwake = false;
 		source.clip = clip;
-		source.loop = looping;
+		source.loop = false;
 		if (clip == null)
 		{
 			Destroy(gameObject);
 			return;
 		}
 		source.Play();
-		started = true;
 	}
 
 	/// <summary>
@@ -38,16 +35,12 @@ public class AudioOneShot : MonoBehaviour
 	/// </summary>
 	public void Loop()
 	{
-		looping = true;
-		if (source != null)
-		{
-			source.loop = true;
-		}
+		source.loop = true;
 	}
 
 	void Update()
 	{
-		if (started && !looping && !source.isPlaying)
+		if (source != null && !source.loop && !source.isPlaying)
 		{
 			Destroy(gameObject);
 		}

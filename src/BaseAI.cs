@@ -69,7 +69,7 @@ public class BaseAI : MonoBehaviour
 	  initVar = true;
 	  timer = newtimer;
 	  stateAction = newState;
-	  StateName = stateAction == null ? "Stop" : stateAction.Method.Name;
+	  StateName = stateAction.Method.Name;
 	}
 	
 	

@@ -62,7 +62,7 @@ public class CharacterMaster : BaseAI
 	public bool SectorDelViejo;
 
 	private Rigidbody thisRigidbody;
-	private bool EstaMuerto;
+	private bool EstaMuerto { get { return stateAction == Muerto; } }
 	private bool EntradaFalsa;
 	// 0 none, 1 walks left, 2 walks right; the other buttons are only held.
 	private int Boton;
@@ -307,7 +307,6 @@ public class CharacterMaster : BaseAI
 		{
 			return;
 		}
-		EstaMuerto = true;
 		ChangeState(Muerto, TiempoMuerto);
 		if (OnClippoxDie != null)
 		{
@@ -317,7 +316,6 @@ public class CharacterMaster : BaseAI
 
 	private void Revivir()
 	{
-		EstaMuerto = false;
 		Vida = VidaMaxima;
 		ChangeState(Normal, 0);
 	}

@@ -79,7 +79,6 @@ public static class GameSaveSystem
 				PlayerPrefs.DeleteKey(clave);
 			}
 			PlayerPrefs.DeleteKey(usuario + "SavedKeys");
-			PlayerPrefs.DeleteKey(usuario + "LastLoadedLevel");
 			if (usuario == UsuarioActual)
 			{
 				UsuarioActual = string.Empty;

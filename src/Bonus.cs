@@ -98,10 +98,13 @@ public class Bonus : BaseAIRealTime
 		// and goes straight to emptystate.
 		if (!PlayerPrefs.HasKey(GameSaveSystem.GetCurrentUser()+"BonusImage" + BonusID.ToString()))
                 {
+			if (initialising)
+			{
 			GameSaveSystem.SaveLevelToDisk(Application.loadedLevel - 3);
 			GameSaveSystem.SaveLevelToDisk(Application.loadedLevel - 2);
 			GameSaveSystem.SaveLevelToDisk(Application.loadedLevel - 1);
 			GameSaveSystem.SetLastLoadedLevel();
+			}
 			if (TimeScale > 1.0f)
 			{
 				Draw = true;

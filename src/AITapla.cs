@@ -94,11 +94,7 @@ public class AITapla : Enemy {
 			if (ClippoxS)
 				stateAction ();
 			else {
-				GameObject toObj = GameObject.Find ("Clippox");
-				if (toObj != null) {
-					ClippoxS = (CharacterMaster)toObj.GetComponent ("CharacterMaster");
-					Clippox = (Transform)toObj.GetComponent ("Transform");
-				}
+				BuscarClippox();
 			}
 		}
 	}

@@ -128,12 +128,7 @@ public class ArtranaIA : ArtranaParent
 			}
 			else
 			{
-				GameObject ObjetoC = GameObject.Find("Clippox");
-				if(ObjetoC != null)
-				{
-					ClippoxS = (CharacterMaster) ObjetoC.GetComponent("CharacterMaster");
-					Clippox = (Transform) ObjetoC.GetComponent("Transform");
-				}
+				BuscarClippox();
 			}
 		}
 	}

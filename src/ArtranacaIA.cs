@@ -134,12 +134,7 @@ public class ArtranacaIA : Enemy
 				stateAction();
 			else
 			{
-				GameObject Target = GameObject.Find("Clippox");
-				if(Target != null)
-				{
-					ClippoxS = (CharacterMaster)Target.GetComponent("CharacterMaster");
-					Clippox = (Transform)Target.GetComponent("Transform");
-				}
+				BuscarClippox();
 			}
 		}
 	}

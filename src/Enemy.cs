@@ -23,6 +23,19 @@ public abstract class Enemy : MonoBehaviour
 	[HideInInspector] public int Vidas;
 	[HideInInspector] public string StateName = "Stop";
 	
+	/// <summary>
+	/// Looks the player up by name into Clippox and ClippoxS; while there is none they stay unset.
+	/// </summary>
+	protected void BuscarClippox()
+	{
+		GameObject player = GameObject.Find("Clippox");
+		if (player != null)
+		{
+			ClippoxS = (CharacterMaster)player.GetComponent("CharacterMaster");
+			Clippox = (Transform)player.GetComponent("Transform");
+		}
+	}
+
 	public abstract void Die();
 	public abstract void Attack();
 	public abstract void Idle();

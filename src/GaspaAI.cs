@@ -121,11 +121,7 @@ public class GaspaAI : Enemy {
 				}
 			}
 			else {
-				GameObject play = GameObject.Find("Clippox");
-				if(play != null) {
-					ClippoxS = (CharacterMaster) play.GetComponent("CharacterMaster");
-					Clippox = (Transform) play.GetComponent("Transform");
-				}
+				BuscarClippox();
 			}
 		}
 	}

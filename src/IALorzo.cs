@@ -73,11 +73,7 @@ public class IALorzo : Enemy {
 		semiUpVectorLeft = semiUpVectorLeft.normalized;
 		semiDownVectorLeft = semiDownVectorLeft.normalized;	
 		
-		GameObject player = GameObject.Find("Clippox");
-		if (player) {
-			ClippoxS = (CharacterMaster)player.GetComponent("CharacterMaster");
-			Clippox = (Transform)player.GetComponent("Transform");
-		}
+		BuscarClippox();
 		
 		mask = (1 << LayerMask.NameToLayer("Enemigo") | 1 << LayerMask.NameToLayer("Props"));
 		mask = ~mask;
@@ -152,11 +148,7 @@ public class IALorzo : Enemy {
 		if (ClippoxS)
 			stateAction();
 		else {
-			GameObject player = GameObject.Find("Clippox");
-			if (player) {
-				ClippoxS = (CharacterMaster)player.GetComponent("CharacterMaster");
-				Clippox = (Transform)player.GetComponent("Transform");
-			}
+			BuscarClippox();
 		}
 	}
 

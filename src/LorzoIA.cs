@@ -101,13 +101,7 @@ public class LorzoIA : Enemy
 		semiUpVectorLeft = semiUpVectorLeft.normalized;
 		semiDownVectorLeft = semiDownVectorLeft.normalized;
 		
-		GameObject clippox = GameObject.Find("Clippox");
-		// Without an object named "Clippox" yet, Update retries the lookup while ClippoxS is unset.
-		if (clippox)
-		{
-			ClippoxS = (CharacterMaster)clippox.GetComponent("CharacterMaster");
-			Clippox = (Transform)clippox.GetComponent("Transform");
-		}
+		BuscarClippox();
 		
 		// Bit mask for the single "Suelo" layer. The landing raycasts use it so that they only hit
 		// ground.
@@ -184,12 +178,7 @@ public class LorzoIA : Enemy
 			}
 			else
 			{
-				GameObject clippox = GameObject.Find("Clippox");
-				if (clippox)
-				{
-					ClippoxS = (CharacterMaster)clippox.GetComponent("CharacterMaster");
-					Clippox = (Transform)clippox.GetComponent("Transform");
-				}
+				BuscarClippox();
 			}
 		}
 	}
@@ -789,9 +778,9 @@ public class LorzoIA : Enemy
 		{
 			ChangeState(Die, 0.5f);
 		}
-		else
+		else if (AtaqueMortal == false)
 		{
-			if (AtaqueMortal == false) ContadorDefensas++;
+			ContadorDefensas++;
 			if (ContadorDefensas > 3 && AtaqueMortal == false)
 			{
 				ContadorDefensas = 0;

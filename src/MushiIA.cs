@@ -34,12 +34,7 @@ public class MushiIA : Enemy {
     void Start() {
         Startb();
 
-        GameObject ClippoxGO = GameObject.Find("Clippox");
-        if (ClippoxGO)
-        {
-            ClippoxS = (CharacterMaster)ClippoxGO.GetComponent("CharacterMaster");
-            Clippox = (Transform)ClippoxGO.GetComponent("Transform");
-        }
+        BuscarClippox();
 
         AndandoDerecha = true;
         TiempoEntreGiro = 10.0f;
@@ -121,12 +116,7 @@ public class MushiIA : Enemy {
             }
             else
             {
-                GameObject ClippoxGO = GameObject.Find("Clippox");
-                if (ClippoxGO)
-                {
-                    ClippoxS = (CharacterMaster)ClippoxGO.GetComponent("CharacterMaster");
-                    Clippox = (Transform)ClippoxGO.GetComponent("Transform");
-                }
+                BuscarClippox();
             }
         }
     }

@@ -86,12 +86,7 @@ public class TaplaAI : Enemy
             }
             else
             {
-                var GO = GameObject.Find("Clippox");
-                if (GO != null)
-                {
-                    ClippoxS = (CharacterMaster) GO.GetComponent("CharacterMaster");
-                    Clippox = (Transform) GO.GetComponent("Transform");
-                }
+                BuscarClippox();
             }
         }
     }

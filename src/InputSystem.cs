@@ -273,14 +273,11 @@ public class InputSystem : MonoBehaviour
                             {
    								for(int p = 0; p < RectButtonsTap.Length; p++)
                          	    {
-	                            	TouchinfoParent tapStart = InfoTouches[index];
- 	                                TouchinfoParent tapEnd = InfoTouches[index];
-	
  	                                // A tap counts for a button only if it both starts and ends
  	                                // inside that button's rect. Every other tap button is set
  	                                // inactive in the same pass.
- 	                                if (ButtonsTap[p].rect.Contains(tapStart.First.startPosition) &&
-		                                ButtonsTap[p].rect.Contains(tapEnd.Last.startPosition))
+ 	                                if (ButtonsTap[p].rect.Contains(touch.First.startPosition) &&
+		                                ButtonsTap[p].rect.Contains(touch.Last.startPosition))
  	                                {
 	                                    ButtonsTap[p].Active = true;	
 	                                }
@@ -288,22 +285,7 @@ public class InputSystem : MonoBehaviour
 	                                    ButtonsTap[p].Active = false;
 								}
 
-                                bool canErase = false;
-                                int indexFingerID = 0;
-								
-                                for (int t = 0; t < InfoTouches.Count; t++)
-                                {
-                                    TouchinfoParent other = InfoTouches[t];
-
-                                    if (other.FingerID == Input.GetTouch(i).fingerId)
-                                    {
-                                        canErase = true;
-                                        indexFingerID = t;     
-                                    }
-                                }	
-								
-                                if(canErase)
-                                    InfoTouches.RemoveAt(indexFingerID);
+                                InfoTouches.RemoveAt(index);
 								
                                 // Skips the swipe checks so a tap is never also reported as a
                                 // gesture.

@@ -25,7 +25,10 @@ public class Ojitos : BaseAI
 	// Update is called once per frame
 	private void Update ()
 	{
-		if(Clippox == null && GameObject.Find("Clippox") != null) Clippox = GameObject.Find("Clippox").GetComponent<Transform>();
+		if(Clippox == null){
+			GameObject clip = GameObject.Find("Clippox");
+			if(clip != null) Clippox = clip.GetComponent<Transform>();
+		}
 		
 		if(stateAction != null && Clippox != null){
 			stateAction();

@@ -18,13 +18,14 @@ public class PointCollector : MonoBehaviour
     public GameObject Simbolo;
     public AudioClip Audio;
     private bool Actived;
-    private int LevelOffset;
+    private string ActiveKey;
 
     void Start()
     {
 
         // A 'b' or 'c' at index 4 of the scene name shifts the level number in the key by -2
         // or -3. Scene index 7 with 'b' reads "<user><name>5Active".
+        int LevelOffset;
         if (Application.loadedLevelName.Length > 4 && Application.loadedLevelName[4] == 'b')
         {
             LevelOffset = -2;
@@ -42,7 +43,8 @@ public class PointCollector : MonoBehaviour
 
         // Key is user + object name + level number + "Active". A value of 1 marks the token
         // collected.
-        if (PlayerPrefs.GetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + LevelOffset) + "Active") == 1)
+        ActiveKey = GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + LevelOffset) + "Active";
+        if (PlayerPrefs.GetInt(ActiveKey) == 1)
         {
             Sprite.PlayAnim(0);
             Actived = true;
@@ -81,8 +83,8 @@ public class PointCollector : MonoBehaviour
             {
                 Actived = true;
                 PSystem.CollectPoints(1);
-                PlayerPrefs.SetInt(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + LevelOffset) + "Active", 1);
-                GameSaveSystem.AddSavedKey(GameSaveSystem.GetCurrentUser() + gameObject.name + (Application.loadedLevel + LevelOffset) + "Active");
+                PlayerPrefs.SetInt(ActiveKey, 1);
+                GameSaveSystem.AddSavedKey(ActiveKey);
                 Sprite.PlayAnim(0);
                 Instantiate(Humo, new Vector3(transform.position.x, transform.position.y, transform.position.z - 1), Quaternion.identity);
                 Instantiate(Simbolo, new Vector3(transform.position.x - 0.1f, transform.position.y + 2.5f, transform.position.z - 5.0f), Quaternion.identity);

@@ -21,19 +21,16 @@ public class RayoGaspa : BaseAI
 		// other side.
 		int desplazamiento = Random.Range(0,10);
 		int direccion = Random.Range(0,5);
+		// With no player the bolt stays where it was spawned.
 		if(Target!=null)
 		{
 			// A non-zero Y rotation means the player faces the other way, so the offset flips with
 			// it; the flip by direccion can reverse it again.
 			if(Target.transform.eulerAngles.y != 0)
 				desplazamiento*=-1;
-		}
-		if(direccion==0)
-			desplazamiento*=-1;
+			if(direccion==0)
+				desplazamiento*=-1;
 		
-		// With no player the bolt stays where it was spawned.
-		if(Target!=null)
-		{
 			transform.position = new Vector3(Target.transform.position.x + desplazamiento,transform.position.y,0);
 		
 			RaycastHit h;

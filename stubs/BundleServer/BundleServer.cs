@@ -44,8 +44,9 @@ public sealed class BundleServer : IDisposable
 				string[] parts = request.Split(' ');
 				string path = parts.Length > 1 ? parts[1] : "/";
 				string file = Path.Combine(folder, Path.GetFileName(path.Split('?')[0]));
-				byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : Encoding.ASCII.GetBytes("not found");
-				string status = File.Exists(file) ? "200 OK" : "404 Not Found";
+				bool found = File.Exists(file);
+				byte[] body = found ? File.ReadAllBytes(file) : Encoding.ASCII.GetBytes("not found");
+				string status = found ? "200 OK" : "404 Not Found";
 				byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
 				stream.Write(head, 0, head.Length);
 				stream.Write(body, 0, body.Length);

@@ -79,7 +79,6 @@ public class UIButtonColor : MonoBehaviour
 	public Color defaultColor
 	{
 		get { Init(); return startColor; }
-		set { Init(); startColor = value; }
 	}
 
 	/// <summary>Picks the target and takes its colour.</summary>
@@ -131,11 +130,6 @@ public class TweenColor : MonoBehaviour
 		tween.elapsed = 0f;
 		tween.lastReal = Time.realtimeSinceStartup;
 		tween.enabled = true;
-		if (duration <= 0f)
-		{
-			tween.color = color;
-			tween.enabled = false;
-		}
 		return tween;
 	}
 

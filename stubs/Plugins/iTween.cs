@@ -27,7 +27,6 @@ public class iTween : MonoBehaviour
 	bool realTime;
 	bool begun;
 	bool finished;
-	float delay;
 	float duration;
 	float elapsed;
 	float lastReal;
@@ -87,12 +86,6 @@ public class iTween : MonoBehaviour
 		foreach (iTween t in target.GetComponents<iTween>()) t.enabled = false;
 	}
 
-	/// <summary>Pauses every tween.</summary>
-	public static void Pause()
-	{
-		foreach (iTween t in FindObjectsOfType<iTween>()) t.enabled = false;
-	}
-
 	/// <summary>Resumes the paused tweens on the object.</summary>
 	public static void Resume(GameObject target)
 	{
@@ -109,12 +102,6 @@ public class iTween : MonoBehaviour
 	public static void Stop(GameObject target)
 	{
 		foreach (iTween t in target.GetComponents<iTween>()) t.Kill();
-	}
-
-	/// <summary>Stops and removes every tween, without oncomplete.</summary>
-	public static void Stop()
-	{
-		foreach (iTween t in FindObjectsOfType<iTween>()) t.Kill();
 	}
 
 	/// <summary>
@@ -196,7 +183,7 @@ public class iTween : MonoBehaviour
 			{
 				v = Convert.ToSingle(v);
 			}
-			clean[e.Key.ToString().ToLowerInvariant()] = v;
+			clean[e.Key] = v;
 		}
 		return clean;
 	}
@@ -242,17 +229,11 @@ public class iTween : MonoBehaviour
 		t.kind = kind;
 		t.args = args;
 		t.realTime = args["ignoretimescale"] is bool && (bool)args["ignoretimescale"];
-		t.delay = Number(args, "delay", 0f);
 		t.duration = Number(args, "time", 1f);
 		t.lastReal = Time.realtimeSinceStartup;
-		object e = args["easetype"];
-		if (e is EaseType)
+		if (args["easetype"] is EaseType)
 		{
-			t.ease = (EaseType)e;
-		}
-		else if (e is string)
-		{
-			Enum.TryParse((string)e, true, out t.ease);
+			t.ease = (EaseType)args["easetype"];
 		}
 	}
 
@@ -288,13 +269,6 @@ public class iTween : MonoBehaviour
 		float now = Time.realtimeSinceStartup;
 		float dt = realTime ? now - lastReal : Time.deltaTime;
 		lastReal = now;
-		if (delay > 0f)
-		{
-			delay -= dt;
-			if (delay > 0f) return;
-			dt = -delay;
-			delay = 0f;
-		}
 		if (!begun)
 		{
 			Begin();
@@ -305,7 +279,7 @@ public class iTween : MonoBehaviour
 		object value = Apply(p);
 		if (args["onupdate"] is string)
 		{
-			Target("onupdatetarget").SendMessage((string)args["onupdate"], value, SendMessageOptions.DontRequireReceiver);
+			SendMessage((string)args["onupdate"], value, SendMessageOptions.DontRequireReceiver);
 		}
 		if (p >= 1f)
 		{
@@ -313,25 +287,19 @@ public class iTween : MonoBehaviour
 			Destroy(this);
 			if (args["oncomplete"] is string)
 			{
-				Target("oncompletetarget").SendMessage((string)args["oncomplete"], args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
+				SendMessage((string)args["oncomplete"], SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
 
-	GameObject Target(string key)
-	{
-		GameObject go = args[key] as GameObject;
-		return go != null ? go : gameObject;
-	}
-
-	/// <summary>Takes the start values when the tween starts running (after its delay).</summary>
+	/// <summary>Takes the start values when the tween starts running.</summary>
 	void Begin()
 	{
 		begun = true;
 		switch (kind)
 		{
 			case Kind.Value:
-				vectorValue = args["from"] is Vector3 || args["from"] is Transform;
+				vectorValue = args["from"] is Vector3;
 				if (vectorValue)
 				{
 					fromV = Vector(args["from"]);

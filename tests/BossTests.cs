@@ -48,7 +48,6 @@ public class BossTests : GameTest
 		return condition();
 	}
 
-	static string State(Enemy e) { return e.stateAction.Method.Name; }
 	static bool Played(string clip) { return GameObject.Find("OneShot " + clip) != null; }
 	static int Count(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 	static void Touch(Component enemy, CharacterMaster player) { enemy.SendMessage("OnTriggerEnter", player.collider); }
@@ -61,6 +60,17 @@ public class BossTests : GameTest
 		player.LevelJump();
 		Engine.Frame();
 		Assert.Null(GameObject.Find(name));
+	}
+
+	/// <summary>Removes the player and brings a new one at (x, 0): the enemy's touch hurts him too, as it looked him up again.</summary>
+	static void AssertHitsAReplacedPlayer(Component enemy, CharacterMaster player, float x)
+	{
+		UnityEngine.Object.DestroyImmediate(player.gameObject);
+		Engine.Frame();
+		var again = Player(x, 0);
+		Engine.Frame();
+		Touch(enemy, again);
+		Assert.Equal(4, again.Vida);
 	}
 
 	/// <summary>The hanging creature 6 above the ground, its nest "ArtranaNido" holding it, its zone around it.</summary>
@@ -94,7 +104,7 @@ public class BossTests : GameTest
 		var artrana = Artrana(out zone);
 		Engine.Frame();
 		Assert.Equal("OutIdle", State(artrana));
-		zone.SendMessage("OnTriggerEnter", player.collider);
+		Touch(zone, player);
 		Engine.Frames(2);
 		Assert.True(Played("Alert"));
 		Assert.True(Until(() => Count("Bola(Clone)") == 1, 3));
@@ -103,12 +113,7 @@ public class BossTests : GameTest
 		Assert.Equal(4, player.Vida);
 		Assert.True(player.rigidbody.velocity.x < 0);
 		// A new player (e.g. after a reload) is looked up again and hit in turn.
-		UnityEngine.Object.DestroyImmediate(player.gameObject);
-		Engine.Frame();
-		var again = Player(-3, 0);
-		Engine.Frame();
-		Touch(artrana, again);
-		Assert.Equal(4, again.Vida);
+		AssertHitsAReplacedPlayer(artrana, player, -3);
 		// While the player stays in the zone it keeps dropping and firing, with each of its three fire clips.
 		Engine.RunSeconds(30);
 		Assert.Contains(artrana.audio.oneShots, c => c.name == "FireAudio3");
@@ -160,7 +165,7 @@ public class BossTests : GameTest
 		var artrana = Artrana(out zone);
 		Engine.Frame();
 		CharacterMaster.OnPauseMagic();
-		zone.SendMessage("OnTriggerEnter", player.collider);
+		Touch(zone, player);
 		Engine.RunSeconds(3);
 		Assert.Equal("Hielo", State(artrana));
 		Assert.Equal(7, artrana.Sprite.CurAnimIndex);
@@ -220,12 +225,7 @@ public class BossTests : GameTest
 		Touch(boss, player);
 		Assert.Equal(4, player.Vida);
 		Assert.Equal(-9, player.rigidbody.velocity.x);
-		UnityEngine.Object.DestroyImmediate(player.gameObject);
-		Engine.Frame();
-		var again = Player(-2, 0);
-		Engine.Frame();
-		Touch(boss, again);
-		Assert.Equal(4, again.Vida);
+		AssertHitsAReplacedPlayer(boss, player, -2);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -500,7 +500,7 @@ public class BossTests : GameTest
 		TrompArea zone;
 		var tromp = Trompetopelo(out zone);
 		Assert.True(Until(() => Mathf.Abs(tromp.transform.position.x) == 3, 1));
-		zone.SendMessage("OnTriggerEnter", player.collider);
+		Touch(zone, player);
 		Assert.True(Until(() => State(tromp) == "Attack", 2));
 		Assert.Equal(new Vector3(0, 3, 0), tromp.transform.position);
 		Engine.Frame();

@@ -32,7 +32,6 @@ public class CameraTests : GameTest
 	[Fact]
 	public void MapliFollowTracksItsTargetUntilFired()
 	{
-		MapliFollow.Fired = false;
 		var mapli = Obj("Mapli", 1, 2);
 		var cam = Add<MapliFollow>("Cam", setUp: f => f.target = mapli.transform);
 		Engine.Frame();
@@ -40,7 +39,6 @@ public class CameraTests : GameTest
 		MapliFollow.Fired = true;
 		mapli.transform.position = new Vector3(8, 8, 0);
 		Engine.Frame();
-		MapliFollow.Fired = false;
 		Assert.Equal(new Vector3(1, 2, -59), cam.transform.position);
 	}
 
@@ -99,13 +97,12 @@ public class CameraTests : GameTest
 	Camera cam;
 	CamaraSeguir follow;
 	Transform point;
-	readonly Texture2D button = new Texture2D("Accion") { width = 100, height = 40 };
+	readonly Texture2D button = Tex("Accion", 100, 40);
 
 	/// <summary>The player at (3, 2), the level camera (size 15) following it, and a focus point at (10, 5).</summary>
 	void Level()
 	{
-		player = Add<CharacterMaster>("Clippox", 3, 2, c => c.gameObject.tag = "Clippox");
-		player.gameObject.AddComponent<BoxCollider>();
+		player = Player(3, 2);
 		cam = MainCamera();
 		cam.gameObject.name = "CamaraNivel";
 		cam.orthographicSize = 15;
@@ -190,12 +187,12 @@ public class CameraTests : GameTest
 		Engine.Frame();
 		spot.SendMessage("OnTriggerEnter", player.collider);
 		Assert.True(player.HideGUI);
-		Assert.Equal("PlayVideoAfterTime", spot.stateAction.Method.Name);
+		Assert.Equal("PlayVideoAfterTime", State(spot));
 		Engine.RunSeconds(1);
-		Assert.Equal("MostrarBonus", spot.stateAction.Method.Name);
+		Assert.Equal("MostrarBonus", State(spot));
 		Engine.RunSeconds(3.1f);
 		Assert.Equal(1, probe.unlocks);
-		Assert.Equal("Base", spot.stateAction.Method.Name);
+		Assert.Equal("Base", State(spot));
 	}
 
 	[Fact]
@@ -207,11 +204,9 @@ public class CameraTests : GameTest
 		spot.SendMessage("OnTriggerEnter", player.collider);
 		Engine.RunSeconds(0.4f);
 		Assert.Equal(215, Call("Accion").Rect.x);
-		Engine.SetTouches(new Touch(0, new Vector2(200, 10), TouchPhase.Began));
-		Engine.Frame();
+		Touch(200, 10, TouchPhase.Began);
 		Assert.False(player.HideGUI);
-		Engine.SetTouches(new Touch(0, new Vector2(240, 10), TouchPhase.Began));
-		Engine.Frame();
+		Touch(240, 10, TouchPhase.Began);
 		Assert.True(player.HideGUI);
 	}
 
@@ -242,7 +237,7 @@ public class CameraTests : GameTest
 		spot.SendMessage("OnTriggerEnter", player.collider);
 		Engine.Frame();
 		Assert.Null(GameObject.Find("Entrada"));
-		Assert.Equal("EsperarCameraFocus", gaspa.stateAction.Method.Name);
+		Assert.Equal("EsperarCameraFocus", State(gaspa));
 		Assert.True(player.HideGUI);
 	}
 

@@ -12,13 +12,19 @@ public class DownloadTests : GameTest
 		return dir;
 	}
 
+	/// <summary>A bundle server for those files (name, content pairs), set as the proxy the downloads go through.</summary>
+	static BundleServer Serve(params string[] bundles)
+	{
+		var server = new BundleServer(Folder(bundles));
+		server.UseAsProxy();
+		return server;
+	}
+
 	[Fact]
 	public void WorldBundleTexturesArriveThroughTheServerAndAreUnloaded()
 	{
-		using (var server = new BundleServer(Folder("B.unity3d", "Roca\nArbol\n")))
+		using (Serve("B.unity3d", "Roca\nArbol\n"))
 		{
-			server.UseAsProxy();
-			WorldBundleDownloader.Bundle = null;
 			var material = new Material();
 			Add<LoadTextureFromBundle>("Rock", setUp: l => { l.material = material; l.TextureName = "Arbol"; });
 			Add<WorldBundleDownloader>("Downloader", setUp: d => d.BundleName = "B");
@@ -36,9 +42,8 @@ public class DownloadTests : GameTest
 	[Fact]
 	public void WorldBundleDownloaderTellsNoOneOfABundleTheServerLacks()
 	{
-		using (var server = new BundleServer(Folder()))
+		using (Serve())
 		{
-			server.UseAsProxy();
 			int told = 0;
 			WorldBundleDownloader.OnBundleDownload += () => told++;
 			Add<WorldBundleDownloader>("Downloader", setUp: d => d.BundleName = "B");
@@ -51,9 +56,8 @@ public class DownloadTests : GameTest
 	[Fact]
 	public void Download3DArtLoadsTheSecondLevelOnceItsBundleIsFetched()
 	{
-		using (var server = new BundleServer(Folder("3dModels.unity3d", "Modelo\n")))
+		using (Serve("3dModels.unity3d", "Modelo\n"))
 		{
-			server.UseAsProxy();
 			Levels("Download", "Game");
 			Engine.LoadLevel("Download");
 			Add<Download3DArt>("Art");
@@ -97,9 +101,8 @@ public class DownloadTests : GameTest
 	[Fact]
 	public void DownloadLightsAGemForEachBundleThenGoesToUsaCascosAndLaterServesThemFromTheCache()
 	{
-		using (var server = new BundleServer(Folder("Mundo1.unity3d", "Roca\n", "Mundo2.unity3d", "Arbol\n")))
+		using (Serve("Mundo1.unity3d", "Roca\n", "Mundo2.unity3d", "Arbol\n"))
 		{
-			server.UseAsProxy();
 			var gems = DownloadScreen(Add<UILabel>("Label"));
 			Engine.Frames(2);
 			Assert.Equal("gema", gems[0].spriteName);
@@ -110,9 +113,8 @@ public class DownloadTests : GameTest
 			Engine.RunSeconds(1.1f);
 			Assert.Equal("UsaCascos", Application.loadedLevelName);
 		}
-		using (var offline = new BundleServer(Folder()))
+		using (Serve())
 		{
-			offline.UseAsProxy();
 			var gems = DownloadScreen(Add<UILabel>("Label"));
 			Engine.Frames(3);
 			Assert.Equal("gema", gems[0].spriteName);
@@ -125,9 +127,8 @@ public class DownloadTests : GameTest
 	[Fact]
 	public void DownloadShowsTheErrorForAMissingBundleThenGoesToSplash()
 	{
-		using (var server = new BundleServer(Folder("Mundo1.unity3d", "Roca\n")))
+		using (Serve("Mundo1.unity3d", "Roca\n"))
 		{
-			server.UseAsProxy();
 			var label = Add<UILabel>("Label");
 			var gems = DownloadScreen(label);
 			Engine.Frames(3);

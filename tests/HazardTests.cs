@@ -92,7 +92,7 @@ public class HazardTests : GameTest
 		Engine.RunSeconds(0.6f);
 		p.RecibirGolpe(9);
 		Engine.RunSeconds(2.5f);
-		Assert.Equal("ClippoxDead", spikes.stateAction.Method.Name);
+		Assert.Equal("ClippoxDead", State(spikes));
 	}
 
 	[Fact]

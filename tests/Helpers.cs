@@ -65,6 +65,11 @@ public abstract class GameTest : IDisposable
 		cam.transform.position = new Vector3(x, y, -10);
 		return cam;
 	}
+	protected static string State(BaseAI ai) { return ai.stateAction.Method.Name; }
+	protected static string State(BaseAIRealTime ai) { return ai.stateAction.Method.Name; }
+	protected static string State(Enemy e) { return e.stateAction.Method.Name; }
+	/// <summary>One finger at (x, y) in that phase for the next frame, and the frame run.</summary>
+	protected static void Touch(float x, float y, TouchPhase phase) { Engine.SetTouches(new Touch(0, new Vector2(x, y), phase)); Engine.Frame(); }
 	protected static bool Shown(string text) { return Engine.GuiCalls.Any(c => c.Text == text); }
 	protected static GuiCall Call(string text) { return Engine.GuiCalls.FirstOrDefault(c => c.Text == text); }
 	/// <summary>Registers empty levels with these names, so loading one is seen.</summary>

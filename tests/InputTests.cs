@@ -14,7 +14,6 @@ public class InputTests : GameTest
 		});
 	}
 
-	static void Touch(float x, float y, TouchPhase phase) { Engine.SetTouches(new Touch(0, new Vector2(x, y), phase)); Engine.Frame(); }
 	static Touch F(int id, float x, float y, TouchPhase phase) { return new Touch(id, new Vector2(x, y), phase); }
 	static void Fingers(params Touch[] t) { Engine.SetTouches(t); Engine.Frame(); }
 

@@ -12,7 +12,7 @@ public class MenuTests : GameTest
 		var panels = Enumerable.Range(0, 4).Select(i => Obj("Panel" + i)).ToArray();
 		var child = Obj("Child0"); child.transform.parent = panels[0].transform; child.active = false;
 		var probe = panels[0].AddComponent<PanelProbe>();
-		Add<AboutClippox>("Back", setUp: a => { a.Img = new Texture2D("back") { width = 100, height = 40 }; a.LevelObjs = panels; a.posicionx = 10; a.posiciony = 10; a.estilo = new GUIStyle(); });
+		Add<AboutClippox>("Back", setUp: a => { a.Img = Tex("back", 100, 40); a.LevelObjs = panels; a.posicionx = 10; a.posiciony = 10; a.estilo = new GUIStyle(); });
 		Engine.Frame();
 		Engine.Click(10, 10);
 		Engine.Frame();
@@ -169,7 +169,7 @@ public class MenuTests : GameTest
 		Press(Call("Player1"));
 		Engine.Type(" X Y Z");
 		Engine.Frame();
-		Press(Engine.GuiCalls.First(c => c.Text == "Boton"));
+		Press(Call("Boton"));
 		Assert.Equal("Player1X", GameSaveSystem.NameForUser(0));
 		Assert.Equal("Player1X", GameSaveSystem.GetCurrentUser());
 		Assert.Equal("Menu", Application.loadedLevelName);
@@ -181,10 +181,10 @@ public class MenuTests : GameTest
 	{
 		Profiles();
 		Engine.Frame();
-		Press(Engine.GuiCalls.First(c => c.Text == "Player2"));
+		Press(Call("Player2"));
 		Engine.Type("\b1");
 		Engine.Frame();
-		Press(Engine.GuiCalls.First(c => c.Text == "Boton"));
+		Press(Call("Boton"));
 		Engine.Frame();
 		Assert.Equal("Title", Application.loadedLevelName);
 		Assert.False(GameSaveSystem.UserExist(0));
@@ -270,8 +270,6 @@ public class MenuTests : GameTest
 
 	static readonly string[] Hello = { "Hello", "Hola", "Salut", "こんにちは" };
 
-	static UILabel Label(string name) { return Add<UILabel>(name); }
-
 	[Fact]
 	public void OpcionesTapsToggleSoundAndCycleTheLanguageBothKeptWithTheProfile()
 	{
@@ -323,7 +321,7 @@ public class MenuTests : GameTest
 	public void NGUITextFollowsTheDeviceLanguageAndSetsJapaneseEveryTimeItIsShown()
 	{
 		Application.systemLanguage = SystemLanguage.Spanish;
-		UILabel lat = Label("Lat"), japo = Label("Japo");
+		UILabel lat = Add<UILabel>("Lat"), japo = Add<UILabel>("Japo");
 		var text = Add<NGUIText>("Text", setUp: t => { t.Texto = Hello; t.LabelLat = lat; t.LabelJapo = japo; });
 		Assert.Equal("Hola", lat.text);
 		Assert.Equal("", japo.text);
@@ -348,14 +346,14 @@ public class MenuTests : GameTest
 		GameSaveSystem.SetUser(0, "Ana");
 		PlayerPrefs.SetInt("AnaLanguage", 1);
 		PlayerPrefs.SetInt("AnaPoints", 5);
-		Add<CharacterMaster>("Clippox").gameObject.tag = "Clippox";
+		Player();
 		var fondo = new Material { mainTexture = new Texture2D("Fondo") };
 		UILabel count = null, banner = null;
-		Engine.RegisterLevel("Menu", () => { });
+		Levels("Menu");
 		Engine.RegisterLevel("Loading", () =>
 		{
 			Obj("Descripcion");
-			count = Label("Cuenta"); banner = Label("TextoEstandartes");
+			count = Add<UILabel>("Cuenta"); banner = Add<UILabel>("TextoEstandartes");
 			Add<Loading>("Loading", setUp: l =>
 			{
 				l.NivelDestino = "B1"; l.Descripcion = Hello; l.PuntosBonus = new[] { 8, 15, 30 };

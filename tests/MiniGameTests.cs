@@ -56,15 +56,13 @@ public class MiniGameTests : GameTest
 		return go;
 	}
 
-	static void Touch(float x, float y) { Engine.SetTouches(new Touch(0, new Vector2(x, y), TouchPhase.Ended)); Engine.Frame(); }
-
 	[Fact]
 	public void ATouchOnAnEnemyTargetsIt()
 	{
 		MainCamera();
 		var enemy = Body("Tapla", 2, 1, "Enemigo");
 		var fire = Add<RayInputFire>("Input");
-		Touch(304, 192);
+		Touch(304, 192, TouchPhase.Ended);
 		Assert.Equal(enemy.transform, fire.Enemigo);
 		Assert.True(fire.RayActived);
 	}
@@ -78,21 +76,20 @@ public class MiniGameTests : GameTest
 		Body("Roca", 2, 1).transform.position = new Vector3(2, 1, -1);
 		var shown = Body("Mushi", -2, 1, "Enemigo");
 		var fire = Add<RayInputFire>("Input");
-		Touch(240, 32);
-		Touch(304, 192);
+		Touch(240, 32, TouchPhase.Ended);
+		Touch(304, 192, TouchPhase.Ended);
 		Assert.False(fire.RayActived);
 		PauseManager.PauseGame();
-		Touch(176, 192);
+		Touch(176, 192, TouchPhase.Ended);
 		Assert.False(fire.RayActived);
 		PauseManager.ResumeGame();
-		Touch(176, 192);
+		Touch(176, 192, TouchPhase.Ended);
 		Assert.Equal(shown.transform, fire.Enemigo);
 	}
 
 	static CharacterMaster Script(string level)
 	{
-		var player = Add<CharacterMaster>("Clippox");
-		player.tag = "Clippox";
+		var player = Player();
 		Add<FakedInputSystem>("Guion", setUp: f =>
 		{
 			f.Fade = new Texture2D("Negro");

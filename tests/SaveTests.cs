@@ -72,12 +72,11 @@ public class SaveTests : GameTest
 	[Fact]
 	public void SavedGemsPuzzleAndPlatformAreRestoredOnTheLevelsStart()
 	{
-		var clippox = Add<CharacterMaster>("Clippox");
-		clippox.tag = "Clippox";
+		var clippox = Player();
 		GameSaveSystem.SetUser(0, "Ana");
 		Engine.RegisterLevel("B1", () =>
 		{
-			var totem = Add<Totem>("Totem", setUp: t => t.Button = new Texture2D("Action") { width = 80, height = 40 });
+			var totem = Add<Totem>("Totem", setUp: t => t.Button = Tex("Action", 80, 40));
 			var puzle = Add<PuzleController>("Puzle", setUp: p => { p.totem = totem; p.PiezaRecogida = new Texture2D("Recogida"); p.PiezaNoRecogida = new Texture2D("NoRecogida"); });
 			puzle.Visual = Obj("Visual").transform;
 			puzle.Visual.parent = puzle.transform;
@@ -149,7 +148,7 @@ public class SaveTests : GameTest
 	/// <summary>The reward popup, set up as in the scene, on an object or a prefab.</summary>
 	static BonusUnlock Popup(GameObject go, params GameObject[] japaneseOnly)
 	{
-		Engine.AddResource("Ventana", new Texture2D("Ventana") { width = 200, height = 100 });
+		Engine.AddResource("Ventana", Tex("Ventana", 200, 100));
 		var popup = go.AddComponent<BonusUnlock>();
 		popup.JLabel = go.AddComponent<UILabel>();
 		popup.DisableNoJapan = japaneseOnly;
@@ -217,7 +216,7 @@ public class SaveTests : GameTest
 		GameSaveSystem.SetUser(0, "Ana");
 		var clippox = Add<CharacterMaster>("Clippox");
 		clippox.HideG();
-		var bonus = Add<Bonus>("Bonus", setUp: b => { b.BonusID = 3; b.Textura = new Texture2D("Dibujo") { width = 200, height = 100 }; b.Background = new Texture2D("Negro"); b.Texto = new[] { "Un dibujo" }; });
+		var bonus = Add<Bonus>("Bonus", setUp: b => { b.BonusID = 3; b.Textura = Tex("Dibujo", 200, 100); b.Background = new Texture2D("Negro"); b.Texto = new[] { "Un dibujo" }; });
 		bonus.UnlockBonus(1f);
 		Engine.RunSeconds(0.9f);
 		Assert.False(PlayerPrefs.HasKey("AnaBonusImage3"));
@@ -262,9 +261,9 @@ public class SaveTests : GameTest
 		{
 			b.Index = i; b.BonusPositionController = page; b.ReferenceAtlas = atlas; b.BackgroundSprite = picture; b.DragPlane = drag;
 			b.Activables = new[] { hint }; b.ZoomEnabled = true;
-			b.BotonVolver = new Texture2D("Back") { width = 100, height = 40 };
-			b.BotonZoomIn = new Texture2D("ZoomIn") { width = 100, height = 40 };
-			b.BotonZoomOut = new Texture2D("ZoomOut") { width = 100, height = 40 };
+			b.BotonVolver = Tex("Back", 100, 40);
+			b.BotonZoomIn = Tex("ZoomIn", 100, 40);
+			b.BotonZoomOut = Tex("ZoomOut", 100, 40);
 		})).ToArray();
 		page.BonusImages = new[] { images[0], images[1], images[1], images[1], images[1], images[1] };
 		Engine.Frame();

@@ -279,7 +279,7 @@ public class iTween : MonoBehaviour
 		object value = Apply(p);
 		if (args["onupdate"] is string)
 		{
-			SendMessage((string)args["onupdate"], value, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage((string)args["onupdate"], value, SendMessageOptions.DontRequireReceiver);
 		}
 		if (p >= 1f)
 		{
@@ -287,7 +287,7 @@ public class iTween : MonoBehaviour
 			Destroy(this);
 			if (args["oncomplete"] is string)
 			{
-				SendMessage((string)args["oncomplete"], SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage((string)args["oncomplete"], SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

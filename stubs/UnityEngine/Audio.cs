@@ -13,7 +13,6 @@ namespace UnityEngine
 	public static class AudioListener
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 
@@ -42,7 +41,6 @@ namespace UnityEngine
 			get { return playing && !paused && clip != null && (loop || time < clip.length); }
 		}
 		public void Play() { playing = true; paused = false; startedAt = Time.realtimeSinceStartup; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; paused = false; }
 		public void Pause() { if (playing && !paused) { pausedAt = time; paused = true; } }
 		public void PlayOneShot(AudioClip c) { oneShots.Add(c); }

@@ -84,8 +84,6 @@ namespace UnityEngine
 		internal AssetBundle(IEnumerable<string> names) { assets = names.ToList(); }
 		public Object mainAsset { get { return unloaded || assets.Count == 0 ? null : new Texture2D(assets[0]); } }
 		public Object Load(string name) { return !unloaded && assets.Contains(name) ? new Texture2D(name) : null; }
-		public Object Load(string name, Type type) { return Load(name); }
-		public bool Contains(string name) { return assets.Contains(name); }
 		public void Unload(bool unloadAllLoadedObjects) { unloaded = true; }
 	}
 
@@ -102,16 +100,13 @@ namespace UnityEngine
 	/// <summary>A download. file:// reads the file; http:// fetches through HttpClient, which honours the http proxy setting.</summary>
 	public class WWW
 	{
-		public string url { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string text { get; private set; }
 		public AssetBundle assetBundle { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			try
 			{
 				if (url.StartsWith("file://")) text = File.ReadAllText(url.Substring(7));
@@ -131,7 +126,7 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
 			string cachedText = Caching.Get(url, version);
-			var w = cachedText != null ? new WWW { url = url, text = cachedText, isDone = true } : new WWW(url);
+			var w = cachedText != null ? new WWW { text = cachedText, isDone = true } : new WWW(url);
 			if (w.error == null)
 			{
 				w.assetBundle = new AssetBundle(w.text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));

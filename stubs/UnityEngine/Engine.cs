@@ -22,17 +22,15 @@ namespace UnityEngine
 	public static class Engine
 	{
 		class Level { public string Name; public Action Build; }
-		class Timer { public MonoBehaviour Owner; public string Method; public float At; public float Repeat; }
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Level> levels = new List<Level>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<Timer> timers = new List<Timer>();
 		static readonly List<KeyValuePair<Object, float>> delayed = new List<KeyValuePair<Object, float>>();
 		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly Dictionary<string, object> resources = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 		static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
-		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly Dictionary<Renderer, bool> visible = new Dictionary<Renderer, bool>();
 		static object pendingLevel;
 
@@ -55,7 +53,7 @@ namespace UnityEngine
 		public static void Reset(string prefsFile = null)
 		{
 			foreach (var go in objects.ToList()) go.destroyed = true;
-			objects.Clear(); levels.Clear(); coroutines.Clear(); timers.Clear(); delayed.Clear(); toDestroy.Clear();
+			objects.Clear(); levels.Clear(); coroutines.Clear(); delayed.Clear(); toDestroy.Clear();
 			resources.Clear(); layers.Clear(); visible.Clear(); Log.Clear(); Exceptions.Clear(); GuiCalls = new List<GuiCall>();
 			pendingLevel = null; click = null; focusPoint = null; typed = null; OnLog = null;
 			Time.Reset(); Input.Reset(); Application.Reset(); GUI.Reset(); AudioListener.volume = 1f;
@@ -100,7 +98,6 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			Input.BeginFrame();
 			foreach (var d in delayed.Where(d => d.Value <= Time.time).ToList()) { delayed.Remove(d); DestroyAtEndOfFrame(d.Key); }
-			RunTimers();
 			var live = Behaviours().ToList();
 			foreach (var b in live) if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
 			foreach (var b in live) if (Runs(b)) Call(b, "Update");
@@ -120,9 +117,9 @@ namespace UnityEngine
 		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{
-			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => !b.destroyed);
+			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>();
 		}
-		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed).ToList(); }
+		internal static IEnumerable<GameObject> SceneObjects() { return objects; }
 
 		internal static void Register(GameObject go) { if (!go.isPrefab) objects.Add(go); }
 
@@ -163,15 +160,6 @@ namespace UnityEngine
 		}
 
 		// ---- messages ----
-		internal static Type FindType(string name)
-		{
-			foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
-				if (t != null) return t;
-			}
-			return null;
-		}
 		internal static bool NameMatches(Type t, string name)
 		{
 			for (; t != null; t = t.BaseType) if (t.Name == name) return true;
@@ -181,9 +169,9 @@ namespace UnityEngine
 		/// <summary>The method a message of that name reaches: the most-derived class that declares one.</summary>
 		internal static MethodInfo FindMethod(Type type, string name, int args)
 		{
-			string key = type.FullName + ":" + name + ":" + args;
+			var key = (type, name, args);
 			MethodInfo found;
-			lock (methodCache) if (methodCache.TryGetValue(key, out found)) return found;
+			if (methodCache.TryGetValue(key, out found)) return found;
 			var flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
@@ -192,7 +180,7 @@ namespace UnityEngine
 				found = ms.FirstOrDefault(m => m.GetParameters().Length == args) ?? ms[0];
 				break;
 			}
-			lock (methodCache) methodCache[key] = found;
+			methodCache[key] = found;
 			return found;
 		}
 
@@ -217,20 +205,25 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a script's method by name; a method returning IEnumerator starts as a coroutine.</summary>
-		internal static bool Call(MonoBehaviour b, string name, object arg = null, bool hasArg = false)
+		internal static bool Call(MonoBehaviour b, string name, object arg = null)
 		{
-			MethodInfo m = FindMethod(b.GetType(), name, hasArg ? 1 : 0);
+			MethodInfo m = FindMethod(b.GetType(), name, arg == null ? 0 : 1);
 			if (m == null) return false;
-			var r = InvokeMethod(b, m, arg) as IEnumerator;
-			if (r != null && !b.destroyed) StartCoroutine(b, r, name);
+			Run(b, m, arg, name);
 			return true;
+		}
+		/// <summary>Invokes the method; one returning IEnumerator starts as a coroutine.</summary>
+		internal static Coroutine Run(MonoBehaviour b, MethodInfo m, object arg, string name)
+		{
+			var r = InvokeMethod(b, m, arg) as IEnumerator;
+			return r != null && !b.destroyed ? StartCoroutine(b, r, name) : null;
 		}
 		internal static bool Send(GameObject go, string name, object arg)
 		{
 			if (go == null || !go.activeInHierarchy) return false;
 			bool any = false;
 			foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
-				if (!b.destroyed) any |= Call(b, name, arg, arg != null);
+				any |= Call(b, name, arg);
 			return any;
 		}
 
@@ -283,22 +276,6 @@ namespace UnityEngine
 		{
 			foreach (var c in coroutines.Where(c => c.owner == owner && (name == null || c.methodName == name))) c.done = true;
 		}
-		internal static void InvokeLater(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			timers.Add(new Timer { Owner = owner, Method = method, At = Time.time + time, Repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			timers.RemoveAll(t => t.Owner == owner && (method == null || t.Method == method));
-		}
-		static void RunTimers()
-		{
-			foreach (var t in timers.Where(t => t.At <= Time.time).ToList())
-			{
-				if (t.Repeat > 0) t.At += t.Repeat; else timers.Remove(t);
-				if (!t.Owner.destroyed && t.Owner.gameObject.activeInHierarchy) Call(t.Owner, t.Method);
-			}
-		}
 
 		// ---- destruction ----
 		internal static void DestroyLater(Object o, float at) { delayed.Add(new KeyValuePair<Object, float>(o, at)); }
@@ -333,7 +310,6 @@ namespace UnityEngine
 			Sleep(b);
 			if (b.awoken) Call(b, "OnDestroy");
 			StopCoroutines(b, null);
-			CancelInvoke(b, null);
 		}
 		static void EndOfFrame()
 		{
@@ -367,7 +343,6 @@ namespace UnityEngine
 			if (src == null)
 			{
 				var copy = original.ShallowCopy();
-				copy.destroyed = false;
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
@@ -398,7 +373,6 @@ namespace UnityEngine
 			foreach (var c in src.components.Where(c => !(c is Transform) && !c.destroyed))
 			{
 				var copy = (Component)c.ShallowCopy();
-				copy.destroyed = false;
 				var b = copy as MonoBehaviour;
 				if (b != null) { b.started = false; b.awoken = false; b.onEnableCalled = false; }
 				go.Attach(copy);
@@ -448,9 +422,10 @@ namespace UnityEngine
 		}
 		static void UpdateVisibility()
 		{
+			Camera cam = Camera.main;
 			foreach (var r in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Renderer>()).ToList())
 			{
-				bool now = r.isVisible, was;
+				bool now = r.VisibleTo(cam), was;
 				visible.TryGetValue(r, out was);
 				if (now == was) continue;
 				visible[r] = now;

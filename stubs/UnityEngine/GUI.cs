@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	/// <summary>The event OnGUI is handling: the stand-in's one OnGUI pass a frame is its repaint.</summary>
 	public enum EventType { Repaint }
@@ -18,19 +15,9 @@ namespace UnityEngine
 	{
 		public Font font;
 		public GUIStyleState normal = new GUIStyleState();
-		public int fontSize;
-		public TextAnchor alignment;
-		public FontStyle fontStyle;
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { if (other != null) { font = other.font; normal = other.normal; fontSize = other.fontSize; alignment = other.alignment; } }
 	}
 
-	public class GUIContent
-	{
-		public string text; public Texture image;
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-	}
 
 	public static class GUI
 	{
@@ -39,9 +26,8 @@ namespace UnityEngine
 		static Vector2 offset;
 		public static Color color = Color.white;
 		public static int depth;
-		public static bool enabled = true;
 
-		internal static void Reset() { color = Color.white; depth = 0; enabled = true; calls = new List<GuiCall>(); groups.Clear(); offset = Vector2.zero; }
+		internal static void Reset() { color = Color.white; depth = 0; BeginPass(); }
 		internal static void BeginPass() { calls = new List<GuiCall>(); groups.Clear(); offset = Vector2.zero; }
 		internal static List<GuiCall> EndPass() { return calls; }
 
@@ -54,36 +40,23 @@ namespace UnityEngine
 		static string Name(Texture t) { return t == null ? null : t.name; }
 		static bool Clicked(Rect abs)
 		{
-			if (!enabled || Engine.click == null || !abs.Contains(Engine.click.Value)) return false;
+			if (Engine.click == null || !abs.Contains(Engine.click.Value)) return false;
 			Engine.click = null;
 			return true;
 		}
 
 		public static void Label(Rect r, string text) { Record("Label", r, text); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record("Label", r, text); }
-		public static void Label(Rect r, Texture image) { Record("Label", r, Name(image)); }
-		public static void Label(Rect r, Texture image, GUIStyle style) { Record("Label", r, Name(image)); }
 		public static void Box(Rect r, string text) { Record("Box", r, text); }
 		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", r, text); }
-		public static void Box(Rect r, Texture image) { Record("Box", r, Name(image)); }
 		public static void Box(Rect r, Texture image, GUIStyle style) { Record("Box", r, Name(image)); }
 		public static void DrawTexture(Rect r, Texture image) { Record("Texture", r, Name(image)); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { Record("Texture", r, Name(image)); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { Record("Texture", r, Name(image)); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { Record("Texture", r, Name(image)); }
 
-		public static bool Button(Rect r, string text) { return Clicked(Record("Button", r, text)); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return Clicked(Record("Button", r, text)); }
-		public static bool Button(Rect r, Texture image) { return Clicked(Record("Button", r, Name(image))); }
 		public static bool Button(Rect r, Texture image, GUIStyle style) { return Clicked(Record("Button", r, Name(image))); }
-		public static bool Button(Rect r, GUIContent content) { return Clicked(Record("Button", r, content.text ?? Name(content.image))); }
-		public static bool Button(Rect r, GUIContent content, GUIStyle style) { return Button(r, content); }
 
-		public static string TextField(Rect r, string text) { return TextField(r, text, -1, null); }
-		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, null); }
-		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
 		/// <summary>The field holding the host's focus point takes the text typed this frame.</summary>
-		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
+		public static string TextField(Rect r, string text, GUIStyle style)
 		{
 			Rect abs = Record("TextField", r, text);
 			if (Engine.focusPoint != null && abs.Contains(Engine.focusPoint.Value))
@@ -95,14 +68,12 @@ namespace UnityEngine
 					foreach (char ch in Engine.typed) text = ch != '\b' ? (text ?? "") + ch : string.IsNullOrEmpty(text) ? text : text.Substring(0, text.Length - 1);
 					Engine.typed = null;
 				}
-				if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
 			}
 			return text;
 		}
 		public static void SetNextControlName(string name) { }
 
 		public static void BeginGroup(Rect r) { groups.Push(offset); offset = new Vector2(offset.x + r.x, offset.y + r.y); }
-		public static void BeginGroup(Rect r, GUIStyle style) { BeginGroup(r); }
 		public static void EndGroup() { offset = groups.Count > 0 ? groups.Pop() : Vector2.zero; }
 	}
 }

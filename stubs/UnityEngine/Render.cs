@@ -15,16 +15,11 @@ namespace UnityEngine
 		public Texture2D(string name) { this.name = name; }
 	}
 	public class Font : Object { public Font(string name) { this.name = name; } public Font() { } }
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
-		public Shader shader;
 		public Material() { name = ""; }
-		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; shader = source.shader; }
-		public Material(Shader shader) { this.shader = shader; name = ""; }
 	}
 
 	public class Renderer : Component
@@ -32,25 +27,26 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material sharedMaterial = new Material();
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-		public Material[] materials { get { return new[] { sharedMaterial }; } set { sharedMaterial = value.FirstOrDefault(); } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		/// <summary>Enabled and inside the main camera's view (always, with no camera).</summary>
 		public bool isVisible
 		{
 			get
 			{
-				if (!enabled || !gameObject.activeInHierarchy) return false;
-				Camera cam = Camera.main;
-				if (cam == null) return true;
-				Bounds b = bounds;
-				Vector3 c = cam.transform.position;
-				float h = cam.orthographicSize, w = h * cam.aspect;
-				return b.max.x >= c.x - w && b.min.x <= c.x + w && b.max.y >= c.y - h && b.min.y <= c.y + h;
+				return VisibleTo(Camera.main);
 			}
+		}
+		internal bool VisibleTo(Camera cam)
+		{
+			if (!enabled || !gameObject.activeInHierarchy) return false;
+			if (cam == null) return true;
+			Bounds b = bounds;
+			Vector3 c = cam.transform.position;
+			float h = cam.orthographicSize, w = h * cam.aspect;
+			return b.max.x >= c.x - w && b.min.x <= c.x + w && b.max.y >= c.y - h && b.min.y <= c.y + h;
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{
@@ -66,11 +62,8 @@ namespace UnityEngine
 	{
 		public bool emit = true;
 		public float maxEmission;
-		public bool enabled = true;
 		/// <summary>How many particles it has emitted so far.</summary>
 		public int particleCount;
-		public void Emit() { particleCount++; }
-		public void Emit(int count) { particleCount += count; }
 		public void Simulate(float deltaTime) { if (emit) particleCount += Mathf.Max(1, (int)(maxEmission * deltaTime)); }
 	}
 
@@ -83,9 +76,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float depth;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
